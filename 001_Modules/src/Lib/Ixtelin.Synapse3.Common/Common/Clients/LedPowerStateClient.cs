@@ -1,0 +1,22 @@
+using Contract.LedPowerStateLib;
+using System;
+using System.Net.Http;
+
+namespace Ixtelin.Synapse3.Common
+{
+    public class LedPowerStateClient : IDisposable
+    {
+        private HttpConnectionHelper _http = null;
+
+        public LedPowerStateClient()
+        {
+            _http = new HttpConnectionHelper();
+        }
+
+        public void Dispose()
+        {
+            if (_http != null)
+                _http.Dispose();
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+
+namespace Ixtelin.Synapse3.Common
+{
+    /// <summary>
+    /// A lightweight REST client
+    /// </summary>
+    public class S3ImportExportClient : IDisposable
+    {
+        /// <summary>
+        /// Default Constructor
+        /// </summary>
+        public S3ImportExportClient()
+        {
+            _http = new HttpConnectionHelper();
+        }
+        HttpConnectionHelper _http = null;
+
+        #region IDisposable
+
+        /// <summary>
+        /// IDisposable implementation
+        /// </summary>
+        public void Dispose()
+        {
+            if (_http != null)
+            {
+                _http.Dispose();
+            }
+        }
+        #endregion IDisposable
+
+    }
+}

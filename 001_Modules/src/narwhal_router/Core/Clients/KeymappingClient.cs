@@ -1,0 +1,22 @@
+using Contract.KeymappingLib;
+using System;
+using System.Net.Http;
+
+namespace Ixtelin.Synapse3.Common
+{
+    public class KeymappingClient : IDisposable
+    {
+        private HttpConnectionHelper _http = null;
+
+        public KeymappingClient()
+        {
+            _http = new HttpConnectionHelper();
+        }
+
+        public void Dispose()
+        {
+            if (_http != null)
+                _http.Dispose();
+        }
+    }
+}
