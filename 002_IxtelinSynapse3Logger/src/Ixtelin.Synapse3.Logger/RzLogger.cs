@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Reflection;
 
 namespace Ixtelin.Synapse3.Logging
 {
@@ -163,6 +164,16 @@ namespace Ixtelin.Synapse3.Logging
                 }
             }
        }
+
+        public static void Fatal<T>(T exception, string message) where T : Exception
+        {
+            WriteLine("FATAL: " + message + Environment.NewLine + exception);
+        }
+
+        public static void ParameterizedLogger(MethodBase method, params object[] parameters)
+        {
+            WriteLine(string.Format("{0}.{1}", method.DeclaringType.FullName, method.Name) + " Parameters:" + Environment.NewLine + string.Join(Environment.NewLine, parameters));
+        }
 
         public static void UIPerformanceTimeLog(string FunName)
         {
