@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using Microsoft.AspNet.SignalR.Client;
 using Ixtelin.Synapse3.Common.UIDeviceComm;
 using Ixtelin.Synapse3.Logging;
-using Ixtelin.Synapse3.ModuleInfo;
 
 namespace Ixtelin.Synapse3.Common.UIDeviceComm
 {

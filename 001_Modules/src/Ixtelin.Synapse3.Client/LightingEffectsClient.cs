@@ -1,9 +1,9 @@
 using Ixtelin.Synapse3.Common;
-using Contract.Centrals;
 using Contract.Common;
 using Contract.LedBoxLib;
 using Contract.LightingEffectsLib;
 using Contract.UISettingsLib;
+using Logging;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;

@@ -1,11 +1,10 @@
 using Contract.Common;
-using Contract.System;
 using Contract.MappingsLib;
-using RKWWrapper;
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Contract.GameManager;
+using Logging;
 
 namespace Ixtelin.Synapse3.Common
 {

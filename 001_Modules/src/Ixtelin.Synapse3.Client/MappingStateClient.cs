@@ -1,7 +1,4 @@
 using Contract.Common;
-using Contract.System;
-using Contract.MappingsStateLib;
-using RKWWrapper;
 using System;
 using System.Net.Http;
 

@@ -40,7 +40,7 @@ namespace Ixtelin.Synapse3.Common {
                     accel = await _http.ReadToObjectAsync<BasicAcceleration>(response);
                 }
             } catch(Exception e) {
-                Ixtelin.Synapse3.Logging.RzLogger.WriteLine(e);
+                Ixtelin.Synapse3.Logging.RzLogger.WriteLine(e.ToString());
             }
             return accel;
         }

@@ -95,5 +95,47 @@ namespace Ixtelin.Synapse3.Common
                 return "CHROMABROADCASTER";
             }
         }
+
+        // Routes of the audio services, within their module (Global.ModuleIdentifier)
+        public static class AudioApplicationStreams
+        {
+            public const string SERVICE = "applicationstreams";
+        }
+        public static class AudioDefaultDevices
+        {
+            public const string SERVICE = "defaultdevices";
+        }
+        public static class AudioHapticIntensities
+        {
+            public const string SERVICE = "hapticintensities";
+        }
+        public static class AudioInputSources
+        {
+            public const string SERVICE = "inputsources";
+        }
+        public static class AudioMicrophoneActiveMicNoiseCancellations
+        {
+            public const string SERVICE = "microphone/activemicnoisecancellations";
+        }
+        public static class AudioMicrophoneAmbientNoiseReductions
+        {
+            public const string SERVICE = "microphone/ambientnoisereductions";
+        }
+        public static class AudioMicrophoneCalibrations
+        {
+            public const string SERVICE = "microphone/calibrations";
+        }
+        public static class AudioMicrophoneSensitivities
+        {
+            public const string SERVICE = "microphone/sensitivities";
+        }
+        public static class AudioMicrophoneSidetones
+        {
+            public const string SERVICE = "microphone/sidetones";
+        }
+        public static class AudioSpeakerDolbyOns
+        {
+            public const string SERVICE = "speaker/dolbyons";
+        }
     }
 }

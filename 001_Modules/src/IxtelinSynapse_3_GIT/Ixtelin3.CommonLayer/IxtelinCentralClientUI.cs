@@ -449,8 +449,8 @@ namespace Ixtelin.Synapse3.Common
                 {
                     //  Get all the supported profiles for the device
                     ProfileControllerClient profileControllerClient = new ProfileControllerClient();
-                    List<Profile> profiles = profileControllerClient.GetProfilesByDeviceHandle(device.Handle);
-                    Profile activeProfile = profileControllerClient.GetActiveProfileByDeviceHandle(device.Handle);
+                    List<Profile> profiles = profileControllerClient.GetProfilesByDeviceHandleAsync(device.Handle).Result;
+                    Profile activeProfile = profileControllerClient.GetActiveProfileByDeviceHandleAsync(device.Handle).Result;
 
                     if (activeProfile.ProfileId == Guid.Empty)
                     {

@@ -3,7 +3,6 @@ using Microsoft.AspNet.SignalR.Client;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Ixtelin.Synapse3.Logging;
-using Ixtelin.Synapse3.Utility.Common;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -1,4 +1,3 @@
-using Contract.KeymappingLib;
 using System;
 using System.Net.Http;
 

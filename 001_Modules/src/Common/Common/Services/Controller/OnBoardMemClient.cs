@@ -1,4 +1,3 @@
-using Ixtelin.Synapse3.ApplicationModels;
 using Ixtelin.Synapse3.Logging;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
-using Ixtelin.Synapse3.ApplicationModels;
 using Ixtelin.Synapse3.Logging;
 using System;
+using System.Configuration;
 using System.IO;
 using System.Net;
 
@@ -8,7 +8,7 @@ namespace Ixtelin.Synapse3.Common
 {
     public class PluginItems
     {
-        private const string WEB_API_URL = "http://plugin-images.example/";
+        private static readonly string WEB_API_URL = ConfigurationManager.AppSettings["plugin_images_url"] ?? "http://plugin-images.example/";
         private string smallImageTemplate = "{PID}_{EDITIONID}_{LAYOUT}_selector.png";
         private string largeImageTemplate = "{PID}_{EDITIONID}_{LAYOUT}.png";
         private string pluginImagesDirectory = "";

@@ -1,5 +1,4 @@
 using System;
-using Ixtelin.Synapse3.ApplicationModels;
 using Ixtelin.Synapse3.Logging;
 using System.Reflection;
 using System.Net.Http;

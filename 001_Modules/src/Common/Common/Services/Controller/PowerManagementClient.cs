@@ -1,7 +1,6 @@
 using System;
 using System.Net.Http;
 using System.Reflection;
-using Ixtelin.Synapse3.ApplicationModels;
 using Ixtelin.Synapse3.Logging;
 using System.Threading.Tasks;
 using WebApiContrib.Formatting;

@@ -1,4 +1,3 @@
-using Contract.LedPowerStateLib;
 using System;
 using System.Net.Http;
 

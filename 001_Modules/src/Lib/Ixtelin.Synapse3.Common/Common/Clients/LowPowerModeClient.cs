@@ -1,8 +1,6 @@
 using System;
 using System.Net.Http;
 
-using Contract.LowPowerModeLib;
-
 namespace Ixtelin.Synapse3.Common
 {
     public class LowPowerModeClient : IDisposable

@@ -73,6 +73,11 @@ namespace Ixtelin.Synapse3.Common
             return started;
         }
 
+        bool IHubClient.Start()
+        {
+            return Task.Run(() => Start()).GetAwaiter().GetResult();
+        }
+
         /// <summary>
         /// Stops the Application Events Hub.
         /// </summary>

@@ -1,7 +1,6 @@
 using System;
-using Contract = Ixtelin.Contract;
 
-using Ixtelin.Contract.Common;
+using Contract.Common;
 
 namespace Ixtelin.Synapse3.Common
 {
