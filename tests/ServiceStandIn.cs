@@ -1,0 +1,66 @@
+using SynapseService;
+using System;
+using System.Configuration;
+using System.Net.Http;
+using System.Net.Http.Formatting;
+using WebApiContrib.Formatting;
+
+namespace Ixtelin.Tests
+{
+    /// <summary>
+    /// The Synapse service stand-in, hosted once for all tests at the address the tests' App.config names.
+    /// </summary>
+    internal static class ServiceStandIn
+    {
+        private static readonly Lazy<SynapseServiceStandIn> service = new Lazy<SynapseServiceStandIn>(() => new SynapseServiceStandIn(Address));
+
+        public static string Address
+        {
+            get { return ConfigurationManager.AppSettings["synapse_service_url"]; }
+        }
+
+        public static void Start()
+        {
+            SynapseServiceStandIn started = service.Value;
+        }
+
+        private static HttpClient Http()
+        {
+            Start();
+            return new HttpClient { BaseAddress = new Uri(Address) };
+        }
+
+        public static void PutJson(string path, object value)
+        {
+            using (HttpClient http = Http())
+            {
+                http.PutAsJsonAsync(path, value).Result.EnsureSuccessStatusCode();
+            }
+        }
+
+        public static void PutProtobuf<T>(string path, T value)
+        {
+            using (HttpClient http = Http())
+            {
+                http.PutAsync(path, value, new ProtoBufFormatter()).Result.EnsureSuccessStatusCode();
+            }
+        }
+
+        /// <summary>
+        /// What the service keeps at the path, null when it keeps nothing there.
+        /// </summary>
+        public static HttpContent Read(string path)
+        {
+            using (HttpClient http = Http())
+            {
+                HttpResponseMessage response = http.GetAsync(path).Result;
+                return response.IsSuccessStatusCode ? response.Content : null;
+            }
+        }
+
+        public static T ReadProtobuf<T>(string path)
+        {
+            return Read(path).ReadAsAsync<T>(new MediaTypeFormatter[] { new ProtoBufFormatter() }).Result;
+        }
+    }
+}
