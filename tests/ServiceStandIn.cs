@@ -19,9 +19,9 @@ namespace Ixtelin.Tests
             get { return ConfigurationManager.AppSettings["synapse_service_url"]; }
         }
 
-        public static void Start()
+        public static SynapseServiceStandIn Start()
         {
-            SynapseServiceStandIn started = service.Value;
+            return service.Value;
         }
 
         private static HttpClient Http()
@@ -43,6 +43,25 @@ namespace Ixtelin.Tests
             using (HttpClient http = Http())
             {
                 http.PutAsync(path, value, new ProtoBufFormatter()).Result.EnsureSuccessStatusCode();
+            }
+        }
+
+        public static void Delete(string path)
+        {
+            using (HttpClient http = Http())
+            {
+                http.DeleteAsync(path).Wait();
+            }
+        }
+
+        /// <summary>
+        /// Pushes a hub method call with the given JSON array of arguments to the hub's clients.
+        /// </summary>
+        public static void Raise(string hub, string method, string args)
+        {
+            using (HttpClient http = Http())
+            {
+                http.PostAsync("/hubs/" + hub + "/" + method + "/raise", new StringContent(args)).Result.EnsureSuccessStatusCode();
             }
         }
 

@@ -4,17 +4,21 @@
 // - GET answers with what is kept at the path, 404 when nothing is;
 // - DELETE removes what is kept at the path and under it (404 when there was nothing);
 // - a folder named at start is served at its files' relative paths: "x.json" is kept at "x" as application/json,
-//   "x.pb" at "x" as application/x-protobuf, any other file at its own path (".png" as image/png).
+//   "x.pb" at "x" as application/x-protobuf, any other file at its own path (".png" as image/png);
+// - SignalR 2 hubs at /signalr (SignalRHubs.cs): a hub method call answers with the JSON kept at
+//   /hubs/{Hub}/{Method} (null when nothing is kept); a POST of a JSON array to /hubs/{Hub}/{Method}/raise pushes
+//   that call to the hub's connected clients.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace SynapseService
 {
-    public class SynapseServiceStandIn : IDisposable
+    public partial class SynapseServiceStandIn : IDisposable
     {
         private readonly HttpListener listener = new HttpListener();
         private readonly ConcurrentDictionary<string, Resource> store = new ConcurrentDictionary<string, Resource>();
@@ -29,6 +33,7 @@ namespace SynapseService
             }
             listener.Prefixes.Add(address);
             listener.Start();
+            keepAlive = new Timer(state => KeepAlive(), null, KEEP_ALIVE_PERIOD, KEEP_ALIVE_PERIOD);
             Task.Run(() => Listen());
         }
 
@@ -77,33 +82,15 @@ namespace SynapseService
         {
             string path = Uri.UnescapeDataString(context.Request.RawUrl);
             HttpListenerResponse response = context.Response;
+            bool keepOpen = false;
             try
             {
-                Resource resource;
-                switch (context.Request.HttpMethod)
-                {
-                    case "PUT":
-                    case "POST":
-                        resource = new Resource(ReadBody(context.Request), context.Request.ContentType);
-                        store[path] = resource;
-                        Write(response, resource);
-                        break;
-                    case "GET":
-                        if (store.TryGetValue(path, out resource))
-                            Write(response, resource);
-                        else
-                            response.StatusCode = 404;
-                        break;
-                    case "DELETE":
-                        string[] under = store.Keys.Where(key => key == path || key.StartsWith(path.TrimEnd('/') + "/") || key.StartsWith(path + "?")).ToArray();
-                        foreach (string key in under)
-                            store.TryRemove(key, out resource);
-                        response.StatusCode = under.Length > 0 ? 200 : 404;
-                        break;
-                    default:
-                        response.StatusCode = 405;
-                        break;
-                }
+                if (path.StartsWith("/signalr/"))
+                    keepOpen = HandleSignalR(context);
+                else if (context.Request.HttpMethod == "POST" && path.StartsWith("/hubs/") && path.EndsWith("/raise"))
+                    Raise(path, ReadBody(context.Request));
+                else
+                    HandleStore(context, path);
             }
             catch (Exception ex)
             {
@@ -112,7 +99,38 @@ namespace SynapseService
             }
             finally
             {
-                response.Close();
+                if (!keepOpen)
+                    response.Close();
+            }
+        }
+
+        private void HandleStore(HttpListenerContext context, string path)
+        {
+            HttpListenerResponse response = context.Response;
+            Resource resource;
+            switch (context.Request.HttpMethod)
+            {
+                case "PUT":
+                case "POST":
+                    resource = new Resource(ReadBody(context.Request), context.Request.ContentType);
+                    store[path] = resource;
+                    Write(response, resource);
+                    break;
+                case "GET":
+                    if (store.TryGetValue(path, out resource))
+                        Write(response, resource);
+                    else
+                        response.StatusCode = 404;
+                    break;
+                case "DELETE":
+                    string[] under = store.Keys.Where(key => key == path || key.StartsWith(path.TrimEnd('/') + "/") || key.StartsWith(path + "?")).ToArray();
+                    foreach (string key in under)
+                        store.TryRemove(key, out resource);
+                    response.StatusCode = under.Length > 0 ? 200 : 404;
+                    break;
+                default:
+                    response.StatusCode = 405;
+                    break;
             }
         }
 
@@ -136,6 +154,9 @@ namespace SynapseService
 
         public void Dispose()
         {
+            keepAlive.Dispose();
+            foreach (HubConnectionState connection in connections.Values)
+                connection.Close();
             listener.Close();
         }
 
