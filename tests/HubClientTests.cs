@@ -18,7 +18,7 @@ using Xunit;
 
 namespace Ixtelin.Tests
 {
-    [Collection("Synapse service hubs")]
+    [Collection("Shared clients")]
     public class HubClientTests
     {
         private const string Device = "{\"Handle\":5,\"Name\":\"Mouse\"}";

@@ -146,7 +146,13 @@ namespace Ixtelin.ActionService
         public IxtelinCentralClient(string sid)
         {
             Sid = sid;
+            Connected = this;
         }
+
+        /// <summary>
+        /// The client that last connected to Central.
+        /// </summary>
+        public static IxtelinCentralClient Connected { get; private set; }
 
         public event EventHandler<AppExitEventArgs> ExitApp;
 
