@@ -11,6 +11,7 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using System.Linq;
 using System.Diagnostics;
+using System.Threading.Tasks;
 using System.Collections.Generic;
 
 #pragma warning disable 649
@@ -58,6 +59,7 @@ namespace Ixtelin.RipsawHDSystemOptimizationTool
                 SetTheme();
                 InitializeComponent();
                 LaunchUI();
+                ListenForOtherInstances();
             }
             catch (Exception excep)
             {
@@ -89,6 +91,33 @@ namespace Ixtelin.RipsawHDSystemOptimizationTool
                 }
             });
         }
+        /// <summary>
+        /// A second start connects to PipeName (SingleInstance.CheckIsRunning): bring the main window to the front
+        /// </summary>
+        private void ListenForOtherInstances()
+        {
+            Task.Run(() =>
+            {
+                while (!IsClosing)
+                {
+                    using (NamedPipeServerStream pipe = new NamedPipeServerStream(PipeName, PipeDirection.InOut))
+                    {
+                        pipe.WaitForConnection();
+                        pipe.ReadByte();
+                    }
+                    RzLogger.WriteLine("Another RipsawHDSystemOptimizationTool start, showing this instance");
+                    this.Dispatcher.Invoke(() =>
+                    {
+                        mainWindow.Show();
+                        mainWindow.Activate();
+                        mainWindow.Topmost = true;
+                        mainWindow.Focus();
+                        mainWindow.Topmost = false;
+                    });
+                }
+            });
+        }
+
         public void SetTheme()
         {
             try
