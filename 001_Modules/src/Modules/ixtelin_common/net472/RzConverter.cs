@@ -107,7 +107,7 @@ namespace Ixtelin.Synapse3.Common
                     // Convert from 0 - 100% to a floating point number between 0.0 - 1.0
                     item.Stop = (double)SafeStringToInt(markerAttrib.Value, -1) / 100.0D;
                     item.Color = ToRgbItem(element.Element("Color"));
-                    if (item.Stop > -1)
+                    if (item.Stop >= 0)
                     {
                         return item;
                     }
