@@ -182,8 +182,8 @@ namespace Ixtelin.Tests
             Assert.Equal(7u, (await new AudioSpeakerChannelsClient().GetByDeviceHandle(104)).Channels);
 
             ServiceStandIn.PutJson("/api/SpeakerVolume/getcurrentvolume/?handle=104", new SpeakerVolumeJson { Value = new SpeakerVolumeDTO { Volume = 30 } });
-            ServiceStandIn.PutJson("/api/speakervolumechat/currentvolumechat/?handle=104", new SpeakerVolumeChatJson { Value = new SpeakerVolumeChatDTO { IsMuted = true } });
-            ServiceStandIn.PutJson("/api/speakervolumegame/currentvolumegame/?handle=104", new SpeakerVolumeGameJson { Value = new SpeakerVolumeGameDTO { Volume = 60 } });
+            ServiceStandIn.PutJson("/api/speakervolumechat/currentvolumechat/?handle=104", new SpeakerVolumeChatJson { Value = new SpeakerVolumeDTO { IsMuted = true } });
+            ServiceStandIn.PutJson("/api/speakervolumegame/currentvolumegame/?handle=104", new SpeakerVolumeGameJson { Value = new SpeakerVolumeDTO { Volume = 60 } });
             Assert.Equal(30, (await new SpeakerVolumeClient().GetByDeviceHandle(104)).Volume);
             Assert.True((await new SpeakerVolumeChatClient().GetByDeviceHandle(104)).IsMuted);
             Assert.Equal(60, (await new SpeakerVolumeGameClient().GetByDeviceHandle(104)).Volume);

@@ -152,6 +152,9 @@ namespace Contract.Audio.SpeakerVoiceClarityLib
 
 namespace Contract.Audio.SpeakerVolumeLib
 {
+    /// <summary>
+    /// The service's form of a speaker volume (master, chat or game)
+    /// </summary>
     public class SpeakerVolumeDTO
     {
         public int Volume { get; set; }
@@ -177,15 +180,9 @@ namespace Contract.Audio.SpeakerVolumeLib
 
 namespace Contract.Audio.SpeakerVolumeChatLib
 {
-    public class SpeakerVolumeChatDTO
-    {
-        public int Volume { get; set; }
-        public bool IsMuted { get; set; }
-    }
-
     public class SpeakerVolumeChatJson
     {
-        public SpeakerVolumeChatDTO Value { get; set; }
+        public SpeakerVolumeLib.SpeakerVolumeDTO Value { get; set; }
     }
 
     public class SpeakerVolumeChat
@@ -193,7 +190,7 @@ namespace Contract.Audio.SpeakerVolumeChatLib
         public int Volume { get; set; }
         public bool IsMuted { get; set; }
 
-        public static SpeakerVolumeChat FromDTO(SpeakerVolumeChatDTO dto)
+        public static SpeakerVolumeChat FromDTO(SpeakerVolumeLib.SpeakerVolumeDTO dto)
         {
             return new SpeakerVolumeChat { Volume = dto.Volume, IsMuted = dto.IsMuted };
         }
@@ -202,15 +199,9 @@ namespace Contract.Audio.SpeakerVolumeChatLib
 
 namespace Contract.Audio.SpeakerVolumeGameLib
 {
-    public class SpeakerVolumeGameDTO
-    {
-        public int Volume { get; set; }
-        public bool IsMuted { get; set; }
-    }
-
     public class SpeakerVolumeGameJson
     {
-        public SpeakerVolumeGameDTO Value { get; set; }
+        public SpeakerVolumeLib.SpeakerVolumeDTO Value { get; set; }
     }
 
     public class SpeakerVolumeGame
@@ -218,7 +209,7 @@ namespace Contract.Audio.SpeakerVolumeGameLib
         public int Volume { get; set; }
         public bool IsMuted { get; set; }
 
-        public static SpeakerVolumeGame FromDTO(SpeakerVolumeGameDTO dto)
+        public static SpeakerVolumeGame FromDTO(SpeakerVolumeLib.SpeakerVolumeDTO dto)
         {
             return new SpeakerVolumeGame { Volume = dto.Volume, IsMuted = dto.IsMuted };
         }
