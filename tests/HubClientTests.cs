@@ -8,7 +8,6 @@ using Ixtelin.Synapse3.Common.UIDeviceComm;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Concurrent;
-using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
@@ -87,7 +86,7 @@ namespace Ixtelin.Tests
             {
                 row[1] = row[1].Replace("$D", Device).Replace("$G", "\"" + Guid + "\"");
                 row[2] = row[2].Replace("$G", Guid);
-                Assert.True(await Eventually(() => { ServiceStandIn.Raise("DeviceEventsHub", row[0], row[1]); return seen.Contains(row[2]); }), row[2]);
+                Assert.True(await ServiceStandIn.Eventually(() => { ServiceStandIn.Raise("DeviceEventsHub", row[0], row[1]); return seen.Contains(row[2]); }), row[2]);
             }
 
             events.TestSensorCalibrationCallBack(5, CalibrationStatus.PROCESS_STARTED);
@@ -95,11 +94,11 @@ namespace Ixtelin.Tests
             events.TestOTFMacro(1, new Device { Handle = 5 });
             events.TestMacroEvent(new MacroEvent { Type = 2 });
             events.TestDPIStageSwitch(5, 2, 800, 900);
-            Assert.True(await Eventually(() => calls.Contains("DeviceEventsHub.TestDPIStageSwitchCallback [5,2,800,900]")));
-            Assert.True(await Eventually(() => calls.Contains("DeviceEventsHub.TestSensorCalibrationCallBack [5,1]")));
+            Assert.True(await ServiceStandIn.Eventually(() => calls.Contains("DeviceEventsHub.TestDPIStageSwitchCallback [5,2,800,900]")));
+            Assert.True(await ServiceStandIn.Eventually(() => calls.Contains("DeviceEventsHub.TestSensorCalibrationCallBack [5,1]")));
             Assert.DoesNotContain("DeviceEventsHub.TestSensorCalibrationCallBack [5,0]", calls);
-            Assert.True(await Eventually(() => calls.Any(c => c.StartsWith("DeviceEventsHub.TestOTFMacro [1,{\"Handle\":5"))));
-            Assert.True(await Eventually(() => calls.Any(c => c.StartsWith("DeviceEventsHub.TestMacroEvent [{\"Type\":2"))));
+            Assert.True(await ServiceStandIn.Eventually(() => calls.Any(c => c.StartsWith("DeviceEventsHub.TestOTFMacro [1,{\"Handle\":5"))));
+            Assert.True(await ServiceStandIn.Eventually(() => calls.Any(c => c.StartsWith("DeviceEventsHub.TestMacroEvent [{\"Type\":2"))));
 
             events.NotifyUIOnProfileSwitch(new Device { Handle = 6 }, System.Guid.Empty);
             Assert.Contains("OnProfileChanged 6 " + System.Guid.Empty, seen);
@@ -115,13 +114,13 @@ namespace Ixtelin.Tests
             string keyboard = "[{\"Handle\":21,\"Name\":\"Keyboard\",\"Product_ID\":515}]";
 
             // A new device is kept, then its resources are loaded through WPF, which stops the handler under Mono.
-            Assert.True(await Eventually(() => { ServiceStandIn.Raise("DeviceDetectionHub", "OnDeviceLoading", keyboard); return devices.Count == 1; }));
-            Assert.True(await Eventually(() => seen.Contains("OnDeviceLoading 21")));
+            Assert.True(await ServiceStandIn.Eventually(() => { ServiceStandIn.Raise("DeviceDetectionHub", "OnDeviceLoading", keyboard); return devices.Count == 1; }));
+            Assert.True(await ServiceStandIn.Eventually(() => seen.Contains("OnDeviceLoading 21")));
             ServiceStandIn.Raise("DeviceDetectionHub", "OnDeviceLoaded", keyboard);
-            Assert.True(await Eventually(() => seen.Contains("OnDeviceLoaded 21")));
+            Assert.True(await ServiceStandIn.Eventually(() => seen.Contains("OnDeviceLoaded 21")));
             Assert.Single(devices);
             ServiceStandIn.Raise("DeviceDetectionHub", "OnDeviceRemoved", keyboard);
-            Assert.True(await Eventually(() => seen.Contains("OnDeviceRemoved 21")));
+            Assert.True(await ServiceStandIn.Eventually(() => seen.Contains("OnDeviceRemoved 21")));
             Assert.Empty(devices);
 
             ServiceStandIn.PutJson("/hubs/DeviceDetectionHub/DeviceCount", 3);
@@ -135,13 +134,13 @@ namespace Ixtelin.Tests
             int updates = 0;
             application.OnChromSDKAppUpdated += () => { updates++; return Task.CompletedTask; };
             Assert.True(await application.Start());
-            Assert.True(await Eventually(() => { ServiceStandIn.Raise("ApplicationEventsHub", "OnChromaSDKAppUpdated", "[]"); return updates > 0; }));
+            Assert.True(await ServiceStandIn.Eventually(() => { ServiceStandIn.Raise("ApplicationEventsHub", "OnChromaSDKAppUpdated", "[]"); return updates > 0; }));
 
             ChromaBroadcasterHubClient broadcaster = ChromaBroadcasterHubClient.Instance();
             string app = null;
             broadcaster.OnChromaBroadcasterStatusChanged += status => app = status.AppName + " " + status.IsBroadcasting;
             Assert.True(await broadcaster.Start());
-            Assert.True(await Eventually(() => { ServiceStandIn.Raise("ChromaBroadcasterHub", "OnChromaBroadcasterStatusChanged", "[{\"AppName\":\"Game\",\"IsBroadcasting\":true}]"); return app != null; }));
+            Assert.True(await ServiceStandIn.Eventually(() => { ServiceStandIn.Raise("ChromaBroadcasterHub", "OnChromaBroadcasterStatusChanged", "[{\"AppName\":\"Game\",\"IsBroadcasting\":true}]"); return app != null; }));
             Assert.Equal("Game True", app);
         }
 
@@ -168,18 +167,18 @@ namespace Ixtelin.Tests
             Assert.True(await accounts.ShowLoginUI() && await accounts.IsLoggedInUser() && await accounts.IsIxtelinCentralLoggedIn() && await accounts.ExitSynapse());
             Assert.Equal(new byte[] { 1, 2, 3 }, await accounts.GetUserAvatar());
             accounts.StartSync("a");
-            Assert.True(await Eventually(() => calls.Contains("AccountsHub.StartSync [\"a\"]")));
+            Assert.True(await ServiceStandIn.Eventually(() => calls.Contains("AccountsHub.StartSync [\"a\"]")));
 
             string[] raised = { "OnLoginComplete|[1]|OnLoginComplete 1", "OnSyncProgress|[{\"CompleteItems\":4}]|OnSyncProgress {\"CompleteItems\":4}",
                 "OnSyncComplete|[2]|OnSyncComplete 2", "OnAppExit|[]|OnAppShutDown ", "OnUserProfileLoaded|[]|ReloadProfilePic ",
                 "OnInitialSyncEvalComplete|[true]|InitialSyncNeeded True", "OnPostFirstSyncComplete|[]|OnPostFirstSyncComplete " };
             foreach (string[] row in raised.Select(r => r.Split('|')))
             {
-                Assert.True(await Eventually(() => { ServiceStandIn.Raise("AccountsHub", row[0], row[1]); return seen.Contains(row[2]); }), row[2]);
+                Assert.True(await ServiceStandIn.Eventually(() => { ServiceStandIn.Raise("AccountsHub", row[0], row[1]); return seen.Contains(row[2]); }), row[2]);
             }
             Assert.Contains("OnSuccessfulSync ", seen);
             ServiceStandIn.Raise("AccountsHub", "IsInitialSyncOn", "[]");
-            Assert.True(await Eventually(() => calls.Count(c => c == "AccountsHub.IsInitialSyncOn []") >= 3));
+            Assert.True(await ServiceStandIn.Eventually(() => calls.Count(c => c == "AccountsHub.IsInitialSyncOn []") >= 3));
 
             IxtelinCentralClientUI.Instance().RegisterUI();
             UiTheme? theme = null;
@@ -215,7 +214,7 @@ namespace Ixtelin.Tests
             ServiceStandIn.PutJson("/hubs/AccountsHub/GetUserProfileAvatar", new { NotAnAvatar = 1 });
             AccountsClient accounts = AccountsClient.Instance();
             Assert.True(accounts.StartAccountHub());
-            long logged = new FileInfo(LogPath).Length;
+            long logged = new FileInfo(RzLoggerTests.LogPath).Length;
 
             Assert.Null(await accounts.GetUserAvatar());
             Assert.Contains("BACKEND - AccountsClient: Exception in GetUserAvatar", LogSince(logged));
@@ -227,11 +226,11 @@ namespace Ixtelin.Tests
             DeviceEventsClient events = DeviceEventsClient.getInstance();
             ConcurrentQueue<string> seen = RecordEvents(events);
             Assert.True(events.Start());
-            Assert.True(await Eventually(() => { ServiceStandIn.Raise("DeviceEventsHub", "OnBrightnessChanged", "[" + Device + ",11]"); return seen.Contains("OnBrightnessChanged 5 11"); }));
+            Assert.True(await ServiceStandIn.Eventually(() => { ServiceStandIn.Raise("DeviceEventsHub", "OnBrightnessChanged", "[" + Device + ",11]"); return seen.Contains("OnBrightnessChanged 5 11"); }));
 
             Assert.True(events.Stop());
             Assert.True(events.Start());
-            Assert.True(await Eventually(() => { ServiceStandIn.Raise("DeviceEventsHub", "OnBrightnessChanged", "[" + Device + ",12]"); return seen.Contains("OnBrightnessChanged 5 12"); }));
+            Assert.True(await ServiceStandIn.Eventually(() => { ServiceStandIn.Raise("DeviceEventsHub", "OnBrightnessChanged", "[" + Device + ",12]"); return seen.Contains("OnBrightnessChanged 5 12"); }));
 
             AccountsClient accounts = AccountsClient.Instance();
             ServiceStandIn.PutJson("/hubs/AccountsHub/IsLoggedInUser", true);
@@ -241,25 +240,13 @@ namespace Ixtelin.Tests
             Assert.True(await accounts.IsLoggedInUser());
         }
 
-        private static string LogPath
-        {
-            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), ConfigurationManager.AppSettings["log_filepath"]); }
-        }
-
         private static string LogSince(long offset)
         {
-            using (FileStream log = new FileStream(LogPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (FileStream log = new FileStream(RzLoggerTests.LogPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 log.Seek(offset, SeekOrigin.Begin);
                 return new StreamReader(log).ReadToEnd();
             }
-        }
-
-        private static async Task<bool> Eventually(Func<bool> condition)
-        {
-            for (int i = 0; i < 50 && !condition(); i++)
-                await Task.Delay(100);
-            return condition();
         }
 
         /// <summary>

@@ -164,7 +164,7 @@ namespace Ixtelin.Tests
             Assert.True(await new AudioDefaultDeviceClient().Set(new DefaultAudioDevice { DeviceHandle = 104, Name = "Speakers" }));
             Assert.Equal("Speakers", (await new AudioDefaultDeviceClient().GetByDeviceHandle(104)).Name);
             new AudioActiveMicNoiseCancellationClient().SetAsync(new ActiveMicNoiseCancellation { DeviceHandle = 114, IsEnabled = true });
-            Assert.True(await Eventually(() => ServiceStandIn.Read("/aecr/microphone/activemicnoisecancellations/active/114") != null));
+            Assert.True(await ServiceStandIn.Eventually(() => ServiceStandIn.Read("/aecr/microphone/activemicnoisecancellations/active/114") != null));
 
             ServiceStandIn.PutJson("/Audio_MicVocalClarity/GetByDeviceHandle/104", new MicrophoneVocalClarity { Level = 1 });
             ServiceStandIn.PutJson("/Audio_MicVolume/GetByDeviceHandle/104", new MicrophoneVolume { Volume = 80 });
@@ -231,13 +231,6 @@ namespace Ixtelin.Tests
             await modulesClient.DeleteAllChromaBroadcast();
             foreach (string module in modules)
                 Assert.Null(ServiceStandIn.Read("/modules/" + module + "/1"));
-        }
-
-        private static async Task<bool> Eventually(Func<bool> condition)
-        {
-            for (int i = 0; i < 50 && !condition(); i++)
-                await Task.Delay(100);
-            return condition();
         }
     }
 }

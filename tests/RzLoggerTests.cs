@@ -8,7 +8,7 @@ namespace Ixtelin.Tests
 {
     public class RzLoggerTests
     {
-        private static string LogPath
+        internal static string LogPath
         {
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), ConfigurationManager.AppSettings["log_filepath"]); }
         }

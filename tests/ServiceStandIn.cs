@@ -3,6 +3,7 @@ using System;
 using System.Configuration;
 using System.Net.Http;
 using System.Net.Http.Formatting;
+using System.Threading.Tasks;
 using WebApiContrib.Formatting;
 
 namespace Ixtelin.Tests
@@ -75,6 +76,16 @@ namespace Ixtelin.Tests
                 HttpResponseMessage response = http.GetAsync(path).Result;
                 return response.IsSuccessStatusCode ? response.Content : null;
             }
+        }
+
+        /// <summary>
+        /// Waits up to five seconds for the condition.
+        /// </summary>
+        public static async Task<bool> Eventually(Func<bool> condition)
+        {
+            for (int i = 0; i < 50 && !condition(); i++)
+                await Task.Delay(100);
+            return condition();
         }
 
         public static T ReadProtobuf<T>(string path)
