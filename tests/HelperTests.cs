@@ -88,11 +88,7 @@ namespace Ixtelin.Tests
         {
             ByteArrayContent body = new ByteArrayContent(new byte[] { 137, 80, 78, 71 });
             body.Headers.ContentType = new MediaTypeHeaderValue(contentType);
-            using (HttpClient http = new HttpClient { BaseAddress = new Uri(ServiceStandIn.Address) })
-            {
-                ServiceStandIn.Start();
-                http.PutAsync(path, body).Result.EnsureSuccessStatusCode();
-            }
+            ServiceStandIn.Put(path, body);
         }
 
         [Fact]

@@ -31,20 +31,22 @@ namespace Ixtelin.Tests
             return new HttpClient { BaseAddress = new Uri(Address) };
         }
 
-        public static void PutJson(string path, object value)
+        public static void Put(string path, HttpContent content)
         {
             using (HttpClient http = Http())
             {
-                http.PutAsJsonAsync(path, value).Result.EnsureSuccessStatusCode();
+                http.PutAsync(path, content).Result.EnsureSuccessStatusCode();
             }
+        }
+
+        public static void PutJson(string path, object value)
+        {
+            Put(path, new ObjectContent<object>(value, new JsonMediaTypeFormatter()));
         }
 
         public static void PutProtobuf<T>(string path, T value)
         {
-            using (HttpClient http = Http())
-            {
-                http.PutAsync(path, value, new ProtoBufFormatter()).Result.EnsureSuccessStatusCode();
-            }
+            Put(path, new ObjectContent<T>(value, new ProtoBufFormatter()));
         }
 
         public static void Delete(string path)

@@ -74,8 +74,9 @@ namespace SynapseService
 
         private JToken Call(string hub, string method, JArray args)
         {
-            Console.WriteLine("Hub call " + hub + "." + method + args.ToString(Newtonsoft.Json.Formatting.None));
-            HubMethodCalled?.Invoke(hub, method, args.ToString(Newtonsoft.Json.Formatting.None));
+            string json = args.ToString(Newtonsoft.Json.Formatting.None);
+            Console.WriteLine("Hub call " + hub + "." + method + json);
+            HubMethodCalled?.Invoke(hub, method, json);
             Resource kept;
             return store.TryGetValue("/hubs/" + hub + "/" + method, out kept) ? JToken.Parse(Encoding.UTF8.GetString(kept.Body)) : JValue.CreateNull();
         }
