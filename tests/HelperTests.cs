@@ -65,6 +65,7 @@ namespace Ixtelin.Tests
             Assert.Equal("515_2_001.png", "{PID}_{EDITIONID}_{LAYOUT:D3}.png".FormatWith(new { PID = 515, EDITIONID = 2, LAYOUT = 1 }));
             string folder = Path.GetFullPath("../PluginImages");
             Directory.CreateDirectory(folder);
+            File.WriteAllBytes(Path.Combine(folder, "515_2_1.png"), new byte[300]);
             PutImage("/plugin-images/515_2_1.png", "image/png");
 
             string path = new PluginItems().getPluginImage("515", "2", "1", "large");

@@ -50,7 +50,7 @@ namespace Ixtelin.Synapse3.Common
                     {
                         using (Stream ins = response.GetResponseStream())
                         {
-                            using (Stream outs = File.OpenWrite(filepath))
+                            using (Stream outs = File.Create(filepath))
                             {
                                 byte[] buffer = new byte[4096];
                                 int bytesRead;
