@@ -33,13 +33,13 @@ namespace Ixtelin.Synapse3.Logging
                 // remove old files
                 try
                 {
-                    string lastPath = Path.ChangeExtension(_LogPath, ".100.log");
+                    string lastPath = Path.ChangeExtension(_LogPath, ".49.log");
                     if (File.Exists(lastPath))
                     {
                         for (int i = 0; i < 25; i++)
                         {
                             string path = Path.ChangeExtension(_LogPath, "." + i.ToString() + ".log");
-                            if (!File.Exists(path))
+                            if (File.Exists(path))
                             {
                                 // delete our file
                                 File.Delete(path);
