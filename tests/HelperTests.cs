@@ -147,10 +147,10 @@ namespace Ixtelin.Tests
             page.SubMenuItemIndex = 2;
 
             Assert.Equal(new[] { "Name:>Macro 1", "Index:0>3", "MenuItem:>Customize", "SubMenuItemIndex:0>2" }, changes);
-            Assert.True(page.Equals(new UserNavigationModel { DeviceName = "Mouse", SubMenuItemIndex = 2 }));
-            Assert.False(page.Equals(new UserNavigationModel { DeviceName = "Keyboard", SubMenuItemIndex = 2 }));
+            Assert.True(page.Equals(new UserNavigationModel { MenuItem = "Customize", DeviceName = "Mouse", SubMenuItemIndex = 2 }));
+            Assert.False(page.Equals(new UserNavigationModel { MenuItem = "Customize", DeviceName = "Keyboard", SubMenuItemIndex = 2 }));
             page.DeviceInfo = new Device { Handle = 5, Product_ID = 77 };
-            Assert.True(page.Equals(new UserNavigationModel { SubMenuItemIndex = 2, DeviceInfo = new Device { Handle = 5, Product_ID = 77 } }));
+            Assert.True(page.Equals(new UserNavigationModel { MenuItem = "Customize", SubMenuItemIndex = 2, DeviceInfo = new Device { Handle = 5, Product_ID = 77 } }));
             Assert.False(page.Equals(new UserNavigationModel { SubMenuItemIndex = 2 }));
         }
     }

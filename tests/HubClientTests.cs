@@ -168,6 +168,9 @@ namespace Ixtelin.Tests
             Assert.Equal(new byte[] { 1, 2, 3 }, await accounts.GetUserAvatar());
             accounts.StartSync("a");
             Assert.True(await ServiceStandIn.Eventually(() => calls.Contains("AccountsHub.StartSync [\"a\"]")));
+            // The service asking back inside a message leaves the later messages flowing.
+            ServiceStandIn.Raise("AccountsHub", "IsOnGoingSync", "[]");
+            ServiceStandIn.Raise("AccountsHub", "InitialSyncContinued", "[]");
 
             string[] raised = { "OnLoginComplete|[1]|OnLoginComplete 1", "OnSyncProgress|[{\"CompleteItems\":4}]|OnSyncProgress {\"CompleteItems\":4}",
                 "OnSyncComplete|[2]|OnSyncComplete 2", "OnAppExit|[]|OnAppShutDown ", "OnUserProfileLoaded|[]|ReloadProfilePic ",
@@ -180,6 +183,8 @@ namespace Ixtelin.Tests
             ServiceStandIn.Raise("AccountsHub", "IsInitialSyncOn", "[]");
             Assert.True(await ServiceStandIn.Eventually(() => calls.Count(c => c == "AccountsHub.IsInitialSyncOn []") >= 3));
 
+            // a tray client whose UI is not registered yet takes the theme changes too
+            Activator.CreateInstance(typeof(IxtelinCentralClientUI), true);
             IxtelinCentralClientUI.Instance().RegisterUI();
             UiTheme? theme = null;
             bool languageChanged = false;
@@ -228,16 +233,38 @@ namespace Ixtelin.Tests
             Assert.True(events.Start());
             Assert.True(await ServiceStandIn.Eventually(() => { ServiceStandIn.Raise("DeviceEventsHub", "OnBrightnessChanged", "[" + Device + ",11]"); return seen.Contains("OnBrightnessChanged 5 11"); }));
 
-            Assert.True(events.Stop());
-            Assert.True(events.Start());
-            Assert.True(await ServiceStandIn.Eventually(() => { ServiceStandIn.Raise("DeviceEventsHub", "OnBrightnessChanged", "[" + Device + ",12]"); return seen.Contains("OnBrightnessChanged 5 12"); }));
-
             AccountsClient accounts = AccountsClient.Instance();
             ServiceStandIn.PutJson("/hubs/AccountsHub/IsLoggedInUser", true);
             Assert.True(accounts.StartAccountHub());
-            Assert.True(accounts.Stop());
+            ApplicationEventsClient application = new ApplicationEventsClient();
+            int updates = 0;
+            application.OnChromSDKAppUpdated += () => { updates++; return Task.CompletedTask; };
+            Assert.True(await application.Start());
+            ThreadSafeObservableCollection<ClientDevice> devices = new ThreadSafeObservableCollection<ClientDevice>();
+            DeviceDetectionClient detection = new DeviceDetectionClient(devices);
+            Assert.True(detection.Start());
+            string keyboard = "[{\"Handle\":21,\"Name\":\"Keyboard\"}]";
+
+            // Stopped, they stay stopped: nothing raised reaches them.
+            Assert.True(events.Stop() && accounts.Stop() && application.Stop() && detection.Stop());
+            await Task.Delay(2000);
+            ServiceStandIn.Raise("DeviceEventsHub", "OnBrightnessChanged", "[" + Device + ",13]");
+            ServiceStandIn.Raise("ApplicationEventsHub", "OnChromaSDKAppUpdated", "[]");
+            ServiceStandIn.Raise("DeviceDetectionHub", "OnDeviceLoading", keyboard);
+            await Task.Delay(500);
+            Assert.False(accounts.IsConnected);
+            Assert.DoesNotContain("OnBrightnessChanged 5 13", seen);
+            Assert.Equal(0, updates);
+            Assert.Empty(devices);
+
+            Assert.True(events.Start());
+            Assert.True(await ServiceStandIn.Eventually(() => { ServiceStandIn.Raise("DeviceEventsHub", "OnBrightnessChanged", "[" + Device + ",12]"); return seen.Contains("OnBrightnessChanged 5 12"); }));
             Assert.True(await accounts.Start());
             Assert.True(await accounts.IsLoggedInUser());
+            Assert.True(await application.Start());
+            Assert.True(await ServiceStandIn.Eventually(() => { ServiceStandIn.Raise("ApplicationEventsHub", "OnChromaSDKAppUpdated", "[]"); return updates > 0; }));
+            Assert.True(detection.Start());
+            Assert.True(await ServiceStandIn.Eventually(() => { ServiceStandIn.Raise("DeviceDetectionHub", "OnDeviceLoading", keyboard); return devices.Count == 1; }));
         }
 
         private static string LogSince(long offset)

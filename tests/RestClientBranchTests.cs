@@ -40,7 +40,7 @@ namespace Ixtelin.Tests
             try
             {
                 domain.DoCallBack(CallClientsOfUnreachableService);
-                Assert.Equal("0 null null null null", domain.GetData("results"));
+                Assert.Equal("0 null null null null False", domain.GetData("results"));
             }
             finally
             {
@@ -59,11 +59,14 @@ namespace Ixtelin.Tests
         {
             Battery battery = new BatteryClient().GetByDeviceHandle(7).Result;
             new ModulesClient().DeleteAllMacros().Wait();
+            // as after a wake-up, the closed connection is left to the hub coming back
+            DeviceDetectionClient.AfterWakeUp = true;
             AppDomain.CurrentDomain.SetData("results", string.Join(" ", battery.Level,
                 new LedBrightnessClient().GetByDeviceHandle(7).Result?.ToString() ?? "null",
                 new AudioCalibrationClient().GetByDeviceHandle(7).Result?.ToString() ?? "null",
                 new SensorCalibrationClient().GetByDeviceHandle(7).Result?.ToString() ?? "null",
-                new LightingEffectsClient().GetStrips(7).Result?.ToString() ?? "null"));
+                new LightingEffectsClient().GetStrips(7).Result?.ToString() ?? "null",
+                new DeviceDetectionClient(new ThreadSafeObservableCollection<ClientDevice>()).Start()));
         }
     }
 }

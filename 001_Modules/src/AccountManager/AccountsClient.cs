@@ -48,6 +48,7 @@ namespace Ixtelin.Synapse3.Common
         IHubProxy _hubProx = null;
         String _token = string.Empty;
         AccountManagerClient _accounts = null;
+        bool _stopRequested = false;
 
         AccountsClient()
         {
@@ -72,8 +73,8 @@ namespace Ixtelin.Synapse3.Common
                 _hubProx.On("OnUserProfileLoaded", () => OnUserProfileLoaded());
                 _hubProx.On("OnAppExit", () => _OnAppExit());
                 _hubProx.On("IsInitialSyncOn", () => IsInitialSyncOn());
-                _hubProx.On("InitialSyncContinued", () => InitialSyncContinued());
-                _hubProx.On("IsOnGoingSync", () => IsOnGoingSync());
+                _hubProx.On("InitialSyncContinued", () => Task.Run(() => InitialSyncContinued()));
+                _hubProx.On("IsOnGoingSync", () => Task.Run(() => IsOnGoingSync()));
                 _hubProx.On<SyncProgressEventArgsInfo>("OnSyncProgress", (args) => _OnSyncProgress(args));
                 _hubProx.On<SyncStatusEnum>("OnSyncComplete", (status) => _OnSyncComplete(status));
 
@@ -133,6 +134,8 @@ namespace Ixtelin.Synapse3.Common
 
         public void Dispose()
         {
+            _stopRequested = true;
+            _hub?.Dispose();
             _accounts?.Dispose();
             _accounts = null;
         }
@@ -277,6 +280,9 @@ namespace Ixtelin.Synapse3.Common
 
         private async void Connection_Closed()
         {
+            if (_stopRequested)
+                return;
+
             try
             {
                 _hub?.Dispose();
@@ -356,6 +362,7 @@ namespace Ixtelin.Synapse3.Common
             bool started = false;
             try
             {
+                _stopRequested = false;
                 await _hub.Connection.Start();
                 started = true;
             }
@@ -371,6 +378,7 @@ namespace Ixtelin.Synapse3.Common
             bool result = false;
             try
             {
+                _stopRequested = true;
                 _hub.Connection.Stop();
                 result = true;
             }
@@ -660,6 +668,7 @@ namespace Ixtelin.Synapse3.Common
             bool b = false;
             try
             {
+                _stopRequested = false;
                 _hub.Connection.Start().Wait();
                 b = true;
             }
@@ -675,6 +684,7 @@ namespace Ixtelin.Synapse3.Common
             bool b = false;
             try
             {
+                _stopRequested = true;
                 _hub.Connection.Stop();
                 b = true;
             }

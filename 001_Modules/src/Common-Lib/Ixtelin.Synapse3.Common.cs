@@ -16,6 +16,7 @@ namespace Ixtelin.Synapse3.Common.UIDeviceComm
         private static ChromaBroadcasterHubClient instance = null;
         private HubConnectionHelper hub = null;
         private IHubProxy hubProx = null;
+        private bool stopRequested = false;
 
         public static ChromaBroadcasterHubClient Instance()
         {
@@ -29,8 +30,11 @@ namespace Ixtelin.Synapse3.Common.UIDeviceComm
             InitConnection();
         }
 
-        private void Connection_Closed()
+        private async void Connection_Closed()
         {
+            if (stopRequested)
+                return;
+
             try
             {
                 if (!ApplicationSetting.GetApplicationSettingInstance().OptionalInstalledModules.Any(x => x.Name.Equals(Constants.IXTELIN_CHROMABROADCASTER_MODULE)))
@@ -39,6 +43,7 @@ namespace Ixtelin.Synapse3.Common.UIDeviceComm
                 hub?.Dispose();
                 RzLogger.WriteLine("ChromaBroadcasterHubClient Connection_Closed: Disconnected, retrying to reconnect...");
                 InitConnection();
+                await Start();
             }
             catch (Exception ex)
             {
@@ -65,6 +70,7 @@ namespace Ixtelin.Synapse3.Common.UIDeviceComm
             bool started = false;
             try
             {
+                stopRequested = false;
                 await hub.Connection.Start();
                 started = true;
                 RzLogger.WriteLine("ChromaBroadcasterHubClient: Started");
@@ -81,6 +87,7 @@ namespace Ixtelin.Synapse3.Common.UIDeviceComm
             bool stopped = false;
             try
             {
+                stopRequested = true;
                 hub.Connection.Stop();
                 stopped = true;
                 RzLogger.WriteLine("ChromaBroadcasterHubClient: Stopped");

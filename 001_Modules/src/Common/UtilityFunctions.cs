@@ -194,9 +194,10 @@ namespace Ixtelin.Synapse3.Common
                 }
 
                 //Remove old device string resources
-                if (Application.Current.Resources.MergedDictionaries.Contains(resNew))
+                ResourceDictionary oldRes = Application.Current.Resources.MergedDictionaries.FirstOrDefault(p => p.Source != null && p.Source.Equals(resNew.Source));
+                if (oldRes != null)
                 {
-                    Application.Current.Resources.MergedDictionaries.Remove(resNew);
+                    Application.Current.Resources.MergedDictionaries.Remove(oldRes);
                 }
             
             }
@@ -598,6 +599,7 @@ namespace Ixtelin.Synapse3.Common
                 using (var writer = XmlWriter.Create(stringWriter))
                 {
                     xmlserializer.Serialize(writer, value);
+                    writer.Flush();
                     return stringWriter.ToString();
                 }
             }
@@ -839,6 +841,11 @@ namespace Ixtelin.Synapse3.Common
                     if (IsBackForward == 0)
                     {
                         int selectedNodeIndex = objUserNavigationHistory.UserNavigation.FindIndex(p => p.IsCurrent.Equals(true));
+                        if (selectedNodeIndex < 1)
+                        {
+                            return;
+                        }
+
                         UserNavigationModel objNodeBack = objUserNavigationHistory.UserNavigation[selectedNodeIndex-1];
 
                         if (objNodeBack != null)
@@ -2282,7 +2289,8 @@ namespace Ixtelin.Synapse3.Common
                 case System.Windows.Forms.Keys.VolumeUp:
                 case System.Windows.Forms.Keys.VolumeMute:
                 case System.Windows.Forms.Keys.Sleep:
-                case System.Windows.Forms.Keys.F16 | System.Windows.Forms.Keys.F17:
+                case System.Windows.Forms.Keys.F16:
+                case System.Windows.Forms.Keys.F17:
                     return true;
             }
 

@@ -322,6 +322,8 @@ namespace Ixtelin.Synapse3.Common
 
         private IHubProxy _hubProx = null;
 
+        private bool _stopRequested = false;
+
         private DeviceEventsClient()
         {
             InitConnection();
@@ -563,6 +565,9 @@ namespace Ixtelin.Synapse3.Common
 
         private void Connection_Closed()
         {
+            if (_stopRequested)
+                return;
+
             try
             {
                 _hub?.Dispose();
@@ -573,7 +578,7 @@ namespace Ixtelin.Synapse3.Common
 
                 // Restart
                 InitConnection();
-                Start();
+                System.Threading.Tasks.Task.Run(() => Start());
             }
             catch (Exception e)
             {
@@ -615,12 +620,13 @@ namespace Ixtelin.Synapse3.Common
 
             try
             {
-                _hub.Connection.Start();
+                _stopRequested = false;
+                _hub.Connection.Start().Wait();
                 result = true;
             }
             catch (Exception)
             {
-                // Should not have an exception during start. 
+                // The service could not be reached. 
             }
 
             return result;
@@ -637,6 +643,7 @@ namespace Ixtelin.Synapse3.Common
 
             try
             {
+                _stopRequested = true;
                 _hub.Connection.Stop();
                 result = true;
             }

@@ -41,7 +41,7 @@ namespace Ixtelin.Synapse3.Common
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             bool v = (bool)value;
-            return (!v);
+            return v ? Visibility.Collapsed : Visibility.Visible;
         }
     }
 }

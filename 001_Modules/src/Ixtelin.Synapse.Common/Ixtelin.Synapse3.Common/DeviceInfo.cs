@@ -57,12 +57,14 @@ namespace Ixtelin.Synapse3.Common
             deviceInfo.Edition_ID = base.Edition_ID;
             deviceInfo.Layout = base.Layout;
             deviceInfo.Serial_Number = base.Serial_Number;
+            deviceInfo.Firmware_Version = base.Firmware_Version;
+            deviceInfo.SKU_ID = base.SKU_ID;
             deviceInfo.StripNumber = this.StripNumber;
             deviceInfo.Handle = base.Handle;
             deviceInfo.Type = base.Type;
             deviceInfo.Vendor_ID = base.Vendor_ID;
             deviceInfo.LEDs = new List<DeviceLED>();
-            foreach(var led in this.LEDs)
+            foreach(var led in this.LEDs ?? new List<DeviceLED>())
                 deviceInfo.LEDs.Add(led.DeepCopy());
             deviceInfo.DevicePosition = DevicePosition.DeepCopy();
                             

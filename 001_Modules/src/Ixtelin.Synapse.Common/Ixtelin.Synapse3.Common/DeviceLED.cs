@@ -67,6 +67,7 @@ namespace Ixtelin.Synapse3.Common
             deviceLED.Column = this.Column;
             deviceLED.IsSelected = this.IsSelected;
             deviceLED.IsMapped = this.IsMapped;
+            deviceLED.AssignedColor = this.AssignedColor;
             deviceLED.AssignedEffect = this.AssignedEffect.DeepCopy();
             return deviceLED;
         }

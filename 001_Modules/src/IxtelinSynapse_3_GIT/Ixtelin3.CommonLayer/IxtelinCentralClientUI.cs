@@ -71,6 +71,11 @@ namespace Ixtelin.Synapse3.Common
         {
             bool isDarkTheme = e.NewTheme == UiTheme.Dark;
 
+            if (m_root == null)
+            {
+                return;
+            }
+
             foreach (var parent in m_root.GetItems())
             {
                 foreach (var subItem in parent.ListSubItems())

@@ -7,9 +7,9 @@ namespace Ixtelin.Synapse3.Common
 {
     public class DeviceClient : IDisposable
     {
-        private static HttpConnectionHelper _http;
+        private HttpConnectionHelper _http;
         
-        static DeviceClient()
+        public DeviceClient()
         {
             _http = new HttpConnectionHelper();
         }

@@ -67,6 +67,7 @@ namespace Ixtelin.Synapse3.Common
         HubConnectionHelper _hub = null;
         IHubProxy _hubProx = null;
         readonly ThreadSafeObservableCollection<ClientDevice> _devices = null;
+        bool _stopRequested = false;
         #endregion
 
         #region Initialization
@@ -116,6 +117,9 @@ namespace Ixtelin.Synapse3.Common
         /// </summary>
         private void Connection_Closed()
         {
+            if (_stopRequested)
+                return;
+
             if (AfterWakeUp)
             {
                 RzLogger.WriteLine("DeviceDetectionClient Connection_Closed: waiting for hub to connect");
@@ -135,7 +139,7 @@ namespace Ixtelin.Synapse3.Common
                     this.InitConnection();
                     RzLogger.WriteLine("DeviceDetectionClient Starting");
 
-                    this.Start();
+                    Task.Run(() => this.Start());
                 }
                 catch (Exception ex)
                 {
@@ -155,7 +159,8 @@ namespace Ixtelin.Synapse3.Common
             bool success = false;
             try
             {
-                _hub.Connection.Start();
+                _stopRequested = false;
+                _hub.Connection.Start().Wait();
                 success = true;
 
                 RzLogger.WriteLine("DeviceDetectionClient Started");
@@ -176,6 +181,7 @@ namespace Ixtelin.Synapse3.Common
             bool success=false;
             try
             {
+                _stopRequested = true;
                 _hub.Connection.Stop();
                 success = true;
             }
@@ -246,9 +252,14 @@ namespace Ixtelin.Synapse3.Common
         /// <returns></returns>
         public async Task<int> DeviceCountAsync()
         {
+            bool wasStopped = _hub.Connection.State == ConnectionState.Disconnected;
             await _hub.Connection.Start();
             int count = await _hubProx.Invoke<int>("DeviceCount");
-            _hub.Connection.Stop();
+            if (wasStopped)
+            {
+                _stopRequested = true;
+                _hub.Connection.Stop();
+            }
 
             return count;
         }
@@ -265,6 +276,7 @@ namespace Ixtelin.Synapse3.Common
         #region IDisposable
         public void Dispose()
         {
+            _stopRequested = true;
             _hub?.Connection?.Dispose();
             _hub?.Dispose();
             _hub = null;

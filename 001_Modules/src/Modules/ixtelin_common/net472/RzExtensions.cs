@@ -9,7 +9,7 @@ namespace Ixtelin.Synapse3.Common
         public static string ShallowValue(this XElement xe)
         {
             return xe.Nodes().OfType<XText>()
-                .Aggregate(new StringBuilder(), (s, c) => s.Append(c), s => s.ToString());
+                .Aggregate(new StringBuilder(), (s, c) => s.Append(c.Value), s => s.ToString());
         }
     }
 }

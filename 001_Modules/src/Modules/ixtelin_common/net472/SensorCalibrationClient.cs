@@ -83,6 +83,7 @@ namespace Ixtelin.Synapse3.Common
             {
                 Ixtelin.Synapse3.Logging.RzLogger.WriteLine("Stop sensor calibration success.");
             }
+            response.Dispose();
         }
 
         public bool Rename(long handle, Surface surface)

@@ -29,7 +29,7 @@ namespace Ixtelin.Synapse3.Common
                     }
                     else
                     {
-                        Application.Current.Resources.MergedDictionaries.Add(SharedDictionaries[value]);
+                        MergedDictionaries.Add(SharedDictionaries[value]);
                     }
                 }
             }

@@ -13,6 +13,7 @@ namespace Ixtelin.Synapse3.Common
     {
         HubConnectionHelper _hub = null;
         IHubProxy _hubProx = null;
+        bool _stopRequested = false;
         public delegate Task ChromSDKAppUpdated();
 
         public event ChromSDKAppUpdated OnChromSDKAppUpdated;
@@ -40,6 +41,9 @@ namespace Ixtelin.Synapse3.Common
 
         private void Connection_Closed()
         {
+            if (_stopRequested)
+                return;
+
             try
             {
                 _hub?.Dispose();
@@ -62,6 +66,7 @@ namespace Ixtelin.Synapse3.Common
 
             try
             {
+                _stopRequested = false;
                 await _hub.Connection.Start();
                 started = true;
             }
@@ -87,6 +92,7 @@ namespace Ixtelin.Synapse3.Common
 
             try
             {
+                _stopRequested = true;
                 _hub.Connection.Stop();
                 stopped = true;
             }

@@ -227,7 +227,7 @@ namespace Ixtelin.Synapse3.Common
         /// <returns></returns>
         public bool Equals(UserNavigationModel other)
         {
-            bool isEqual = other != null && this.subMenuItemIndex.Equals(other.subMenuItemIndex);
+            bool isEqual = other != null && this.subMenuItemIndex.Equals(other.subMenuItemIndex) && string.Equals(this.menuItem, other.menuItem);
 
             if (other == null)
             {
