@@ -39,7 +39,7 @@ public sealed class SingleInstance
         if (!isNew)
             return false;
 
-        if (Process.GetProcessesByName(Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location)).Count() > 1)
+        if (Process.GetProcessesByName(Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location)).Count(x => x.SessionId == Process.GetCurrentProcess().SessionId) > 1)
             return false;
 
         return true;

@@ -108,6 +108,8 @@ namespace Ixtelin.RipsawHDSystemOptimizationTool
                     RzLogger.WriteLine("Another RipsawHDSystemOptimizationTool start, showing this instance");
                     this.Dispatcher.Invoke(() =>
                     {
+                        if (mainWindow == null)
+                            return;
                         mainWindow.Show();
                         mainWindow.Activate();
                         mainWindow.Topmost = true;

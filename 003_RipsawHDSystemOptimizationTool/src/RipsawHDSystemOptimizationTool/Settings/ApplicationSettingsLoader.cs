@@ -27,6 +27,7 @@ namespace Ixtelin.RipsawHDSystemOptimizationTool
                 catch (Exception e)
                 {
                     RzLogger.WriteLogs(e.Message);
+                    return;
                 }
             }
             using (FileStream fs = new FileStream(applicationSettingPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
