@@ -162,7 +162,7 @@ namespace Ixtelin.Tests
             Assert.True(accounts.InitialSyncContinued() && await accounts.InitialSyncContinuedAsync());
             Assert.Equal(new DateTime(2026, 12, 1, 10, 0, 0), await accounts.GetLastSyncDate());
             Assert.Equal("someone@example.com", await accounts.GetIxtelinUserLoginId());
-            Assert.True(await accounts.GetSettingList("a", (Contract.Central.SettingSourceEnum)0));
+            Assert.Equal("a", (await accounts.GetSettingList("a", (Contract.Central.SettingSourceEnum)0))[0].Path);
             Assert.Equal(0u, accounts.DeleteFolder("a"));
             Assert.True(await accounts.ShowLoginUI() && await accounts.IsLoggedInUser() && await accounts.IsIxtelinCentralLoggedIn() && await accounts.ExitSynapse());
             Assert.Equal(new byte[] { 1, 2, 3 }, await accounts.GetUserAvatar());

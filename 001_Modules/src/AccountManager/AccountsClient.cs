@@ -84,9 +84,9 @@ namespace Ixtelin.Synapse3.Common
 
                 _hub.Connection.Reconnected += Connection_Reconnected;
             }
-            catch(Exception)
+            catch(Exception ex)
             {
-                RzLogger.WriteLine("Exception while initialing accounts hub");
+                RzLogger.WriteLine("Exception while initialing accounts hub" + Environment.NewLine + ex.ToString());
             }
 
             _accounts = new AccountManagerClient(String.Empty, String.Empty);
@@ -465,15 +465,14 @@ namespace Ixtelin.Synapse3.Common
             return result;
         }
 
-        public async Task<bool> GetSettingList(string path, SettingSourceEnum settingSource)
+        public async Task<IList<SettingDefinitionInfo>> GetSettingList(string path, SettingSourceEnum settingSource)
         {
-            bool result = false;
+            IList<SettingDefinitionInfo> result = null;
             try
             {
                 if (_hubProx != null)
                 {
-                    IList<SettingDefinitionInfo> settings = await _hubProx.Invoke<IList<SettingDefinitionInfo>>("GetSettingList", path, settingSource);
-                    result = true;
+                    result = await _hubProx.Invoke<IList<SettingDefinitionInfo>>("GetSettingList", path, settingSource);
                 }
             }
             catch (Exception ex)
@@ -585,11 +584,16 @@ namespace Ixtelin.Synapse3.Common
 
                 ObjectQuery query = new ObjectQuery("SELECT * FROM Win32_ComputerSystem");
 
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, query);
-
-                foreach (ManagementObject process in searcher.Get())
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, query))
+                using (ManagementObjectCollection processes = searcher.Get())
                 {
-                    username = process["UserName"].ToString();
+                    foreach (ManagementObject process in processes)
+                    {
+                        using (process)
+                        {
+                            username = process["UserName"].ToString();
+                        }
+                    }
                 }
                 string[] splitUsername = username.Split('\\');
                 username = splitUsername[splitUsername.Length - 1];

@@ -813,7 +813,7 @@ namespace Ixtelin.Synapse3.Common
             {
                 objUserNavigationHistory = UserNavigationHistory.GetInstance();
 
-                if (objUserNavigationHistory.UserNavigation.Count > objUserNavigationHistory.MaxNode)
+                if (objUserNavigationHistory.UserNavigation.Count >= objUserNavigationHistory.MaxNode)
                 {
                     objUserNavigationHistory.UserNavigation.Remove(objUserNavigationHistory.UserNavigation.FirstOrDefault());
                     objUserNavigationHistory.AddNode(objUserNavModel);

@@ -65,8 +65,9 @@ namespace Ixtelin.Synapse3.Common
                         var rates = response2.Content.ReadAsAsync<List<LedStrip>>().Result;
                         return rates;
                     }
-                    catch
+                    catch (Exception e)
                     {
+                        Logger.Error("GetStrips" + e.ToString());
                         return null;
                     }
                 }
@@ -240,7 +241,7 @@ namespace Ixtelin.Synapse3.Common
             }
         }
 
-        public async Task SetAsync(LightingEffects item)
+        public async Task<bool> SetAsync(LightingEffects item)
         {
             HttpResponseMessage response = null;
             HttpResponseMessage response2 = null;
@@ -254,8 +255,10 @@ namespace Ixtelin.Synapse3.Common
                 if (response == null)
                 {
                     Logger.Error("SetAsync, Response is null");
-                    return;
+                    return false;
                 }
+
+                return response.IsSuccessStatusCode;
             }
             catch (Exception ex)
             {
@@ -268,7 +271,9 @@ namespace Ixtelin.Synapse3.Common
                 if (response2 == null)
                 {
                     Logger.Error("SetAsync" + ex.ToString());
+                    return false;
                 }
+                return response2.IsSuccessStatusCode;
             }
         }
 

@@ -63,8 +63,13 @@ namespace Ixtelin.Synapse3.Common
 
         public void Dispose()
         {
+            if (_accounts != null)
+                _accounts.UIThemeChanged -= ObjAccManagerClient_UIThemeChanged;
             _accounts?.Dispose();
             _accounts = null;
+            _ixtelinCentralClient?.Dispose();
+            _ixtelinCentralClient = null;
+            _instance = null;
         }
         
         private void ObjAccManagerClient_UIThemeChanged(object sender, UIThemeChangedEventArgs e)

@@ -58,7 +58,7 @@ namespace Ixtelin.Synapse3.Common
             return calibration;
         }
 
-        public void StartCalibration(long handle, Surface surface)
+        public bool StartCalibration(long handle, Surface surface)
         {
             try
             {
@@ -66,12 +66,14 @@ namespace Ixtelin.Synapse3.Common
                 using (HttpResponseMessage response = _http.Client.PostAsync<Surface>(request, surface, new ProtoBufFormatter()).Result)
                 {
                     Ixtelin.Synapse3.Logging.RzLogger.WriteLine($"{System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName}.{System.Reflection.MethodBase.GetCurrentMethod().Name}" + " Backend response: " + Environment.NewLine + response.ToString());
+                    return response.IsSuccessStatusCode;
                 }
             }
             catch (Exception ex)
             {
                 Ixtelin.Synapse3.Logging.RzLogger.WriteLine("BACKEND - SensorCalibrationClient: Exception in StartCalibration" + Environment.NewLine + ex.ToString());
             }
+            return false;
         }
 
         public void StopCalibration(long handle)

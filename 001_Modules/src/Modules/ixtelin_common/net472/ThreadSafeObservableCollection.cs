@@ -33,6 +33,14 @@ namespace Ixtelin.Synapse3.Common
             }
         }
 
+        protected override void MoveItem(int oldIndex, int newIndex)
+        {
+            lock (_syncObject)
+            {
+                base.MoveItem(oldIndex, newIndex);
+            }
+        }
+
         protected override void ClearItems()
         {
             lock (_syncObject)
