@@ -39,7 +39,8 @@ public sealed class SingleInstance
         if (!isNew)
             return false;
 
-        if (Process.GetProcessesByName(Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location)).Count(x => x.SessionId == Process.GetCurrentProcess().SessionId) > 1)
+        int sessionId = Process.GetCurrentProcess().SessionId;
+        if (Process.GetProcessesByName(Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location)).Count(x => x.SessionId == sessionId) > 1)
             return false;
 
         return true;
