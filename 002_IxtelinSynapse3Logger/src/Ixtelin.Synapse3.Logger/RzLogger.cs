@@ -19,8 +19,7 @@ namespace Ixtelin.Synapse3.Logging
             string fileName = Path.GetFileName(_LogPath);
             string directoryName = Path.GetDirectoryName(_LogPath);
             _LogPath = Path.Combine(directoryName, fileName);
-            _PerformanceLogPath = _LogPath;
-            _PerformanceLogPath = _PerformanceLogPath.Replace(fileName, "UIPerformance.log");
+            _PerformanceLogPath = _LogPath.Replace(fileName, "UIPerformance.log");
 
             try
             {
