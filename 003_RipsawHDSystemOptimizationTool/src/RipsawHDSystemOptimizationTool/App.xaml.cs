@@ -63,7 +63,7 @@ namespace Ixtelin.RipsawHDSystemOptimizationTool
             }
             catch (Exception excep)
             {
-                RzLogger.WriteLine("Stack Trace: " + Environment.NewLine + excep.Message.ToString());
+                RzLogger.WriteLine("Stack Trace: " + Environment.NewLine + excep.Message);
             }
             RzLogger.WriteLine("demo app ended");
         }
@@ -138,10 +138,9 @@ namespace Ixtelin.RipsawHDSystemOptimizationTool
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                var translations = Application.Current.Resources.MergedDictionaries.Where(x => x.Source != null && x.Source.AbsoluteUri != null && x.Source.AbsoluteUri.ToString().ToLower(CultureInfo.InvariantCulture).Contains("stringresources")).ToList();
+                var translations = Application.Current.Resources.MergedDictionaries.Where(x => x.Source != null && x.Source.AbsoluteUri != null && x.Source.AbsoluteUri.ToLower(CultureInfo.InvariantCulture).Contains("stringresources")).ToList();
                 Application.Current.Resources.MergedDictionaries.Where(x => x != null && ((System.Windows.Markup.IUriContext)x).BaseUri != null && ((System.Windows.Markup.IUriContext)x).BaseUri.ToString().Contains("M__")).ToList();
                 Application.Current.Resources.MergedDictionaries.Clear();
-                UiTheme currentTheme = theme;
                 Application.Current.Resources.MergedDictionaries.Add(darkTheme);
                 translations?.ForEach(translation =>
                 {

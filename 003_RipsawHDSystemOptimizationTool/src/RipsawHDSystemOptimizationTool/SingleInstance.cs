@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Security.Principal;
 using System.Threading;
 using System.Windows;
+using Ixtelin.RipsawHDSystemOptimizationTool;
 using Ixtelin.Synapse3.Logging;
 
 public sealed class SingleInstance
@@ -49,7 +50,7 @@ public sealed class SingleInstance
     {
         try
         {
-            using (var client = new NamedPipeClientStream(".", "RipsawHDSystemOptimizationTool", PipeDirection.InOut, PipeOptions.WriteThrough))
+            using (var client = new NamedPipeClientStream(".", App.PipeName, PipeDirection.InOut, PipeOptions.WriteThrough))
             {
                 RzLogger.WriteLine("CheckIsRunning");
                 client.Connect(1000);

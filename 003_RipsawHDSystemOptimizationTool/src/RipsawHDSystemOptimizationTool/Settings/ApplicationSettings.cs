@@ -4,10 +4,10 @@ namespace Ixtelin.RipsawHDSystemOptimizationTool
     {
         public  static ApplicationSettings _instance;
 
-        static object obj = new object();
+        static object syncRoot = new object();
         public static ApplicationSettings GetApplicationSettingInstance()
         {
-            lock (obj)
+            lock (syncRoot)
             {
                 if (_instance == null)
                 {

@@ -78,8 +78,8 @@ namespace Ixtelin.RipsawHDSystemOptimizationTool
             {
                 Directory.CreateDirectory(defaultPath);
             }
-            var ApplicationSetting = new ApplicationSettings();
-            string jsonString = JsonConvert.SerializeObject(ApplicationSetting);
+            var defaultSettings = new ApplicationSettings();
+            string jsonString = JsonConvert.SerializeObject(defaultSettings);
             File.WriteAllText(FilePath, jsonString);
         }
 
