@@ -585,13 +585,13 @@ namespace Ixtelin.Synapse3.Common
                 ObjectQuery query = new ObjectQuery("SELECT * FROM Win32_ComputerSystem");
 
                 using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, query))
-                using (ManagementObjectCollection processes = searcher.Get())
+                using (ManagementObjectCollection computerSystems = searcher.Get())
                 {
-                    foreach (ManagementObject process in processes)
+                    foreach (ManagementObject computerSystem in computerSystems)
                     {
-                        using (process)
+                        using (computerSystem)
                         {
-                            username = process["UserName"].ToString();
+                            username = computerSystem["UserName"].ToString();
                         }
                     }
                 }

@@ -24,7 +24,7 @@ namespace Ixtelin.Synapse3.Common
         }
         public async Task<DPI> GetByDeviceHandle(long handle)
         {
-            DPI DPI = new DPI();
+            DPI dpi = new DPI();
             string relativePath = string.Empty;
             try
             {
@@ -34,10 +34,10 @@ namespace Ixtelin.Synapse3.Common
                 {
                     if (response.IsSuccessStatusCode)
                     {
-                        DPI = await _http.Deserialize<DPI>(response.Content);
+                        dpi = await _http.Deserialize<DPI>(response.Content);
                     }
 
-                    return DPI;
+                    return dpi;
                 }
 
             }
@@ -46,7 +46,7 @@ namespace Ixtelin.Synapse3.Common
                 Logger.Error($"Error: {ex}");
             }
 
-            return DPI;
+            return dpi;
         }
 
         public async Task<bool> SetAsync(DPI dpi)

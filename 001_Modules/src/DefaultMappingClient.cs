@@ -24,7 +24,7 @@ namespace Ixtelin.Synapse3.Common
         }
         public async Task<DefaultMappings> GetByDeviceHandle(long handle)
         {
-            DefaultMappings DefaultMappings = new DefaultMappings();
+            DefaultMappings defaultMappings = new DefaultMappings();
             string relativePath = string.Empty;
             try
             {
@@ -34,10 +34,10 @@ namespace Ixtelin.Synapse3.Common
                 {
                     if (response.IsSuccessStatusCode)
                     {
-                        DefaultMappings = await _http.Deserialize<DefaultMappings>(response.Content);
+                        defaultMappings = await _http.Deserialize<DefaultMappings>(response.Content);
                     }
 
-                    return DefaultMappings;
+                    return defaultMappings;
                 }
 
             }
@@ -46,7 +46,7 @@ namespace Ixtelin.Synapse3.Common
                 Logger.Error($"Error: {ex}");
             }
 
-            return DefaultMappings;
+            return defaultMappings;
         }
 
     }

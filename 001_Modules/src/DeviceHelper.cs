@@ -33,7 +33,7 @@ namespace Ixtelin.Synapse3.Common
                         return _instances[key];
                     }
 
-                    string jsonPath = GeJsonPath(device);
+                    string jsonPath = GetJsonPath(device);
                     if (string.IsNullOrEmpty(jsonPath))
                     {
                         RzLogger.WriteLine($"Json file does not exist for product: {device.Product_ID}");
@@ -56,7 +56,7 @@ namespace Ixtelin.Synapse3.Common
             return result;
         }
 
-        private static string GeJsonPath(Contract.Common.Device device)
+        private static string GetJsonPath(Contract.Common.Device device)
         {
             return device.Edition_ID != 0
               ? Path.Combine($"{UtilityFunctions.GetBaseDirectoryPath()}..\\..\\Ixtelin.{device.Product_ID}_{device.Edition_ID}.UI", "Defaults", device.Product_ID.ToString() + "_" + device.Edition_ID.ToString(), _fileName)

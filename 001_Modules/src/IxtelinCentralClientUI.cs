@@ -58,13 +58,13 @@ namespace Ixtelin.Synapse3.Common
             _profiles = new ConcurrentDictionary<Device, List<Profile>>();
 
             _accounts = AccountsClient.Instance();
-            _accounts.UIThemeChanged += ObjAccManagerClient_UIThemeChanged;
+            _accounts.UIThemeChanged += _accounts_UIThemeChanged;
         }
 
         public void Dispose()
         {
             if (_accounts != null)
-                _accounts.UIThemeChanged -= ObjAccManagerClient_UIThemeChanged;
+                _accounts.UIThemeChanged -= _accounts_UIThemeChanged;
             _accounts?.Dispose();
             _accounts = null;
             _ixtelinCentralClient?.Dispose();
@@ -72,7 +72,7 @@ namespace Ixtelin.Synapse3.Common
             _instance = null;
         }
         
-        private void ObjAccManagerClient_UIThemeChanged(object sender, UIThemeChangedEventArgs e)
+        private void _accounts_UIThemeChanged(object sender, UIThemeChangedEventArgs e)
         {
             bool isDarkTheme = e.NewTheme == UiTheme.Dark;
 
@@ -356,11 +356,11 @@ namespace Ixtelin.Synapse3.Common
                 Dictionary<Languages, string> localizedDeviceNames = new Dictionary<Languages, string>();
                 IEnumerable<Languages> supportedLanguages = Enum.GetValues(typeof(Languages)).Cast<Languages>();
 
-                foreach (Languages pair in supportedLanguages)
+                foreach (Languages language in supportedLanguages)
                 {
                     string deviceName = device.Name;
 
-                    if (pair == Languages.zh_CHS)
+                    if (language == Languages.zh_CHS)
                     {
                         deviceName = GetLocalizedDeviceName(device);
 
@@ -370,7 +370,7 @@ namespace Ixtelin.Synapse3.Common
                         TextInfo textInfo = new CultureInfo("zh-CHS").TextInfo;
                         deviceName = textInfo.ToTitleCase(deviceName.ToLower());
                     }
-                    localizedDeviceNames.Add(pair, FilterDeviceName(deviceName));
+                    localizedDeviceNames.Add(language, FilterDeviceName(deviceName));
                 }
 
                 _ixtelinCentralClient?.AddFeedbackDevice(new IxtelinDevice(device.Product_ID, (byte)device.Edition_ID, device.Vendor_ID, FilterDeviceName(device.Name), localizedDeviceNames));
@@ -704,11 +704,11 @@ namespace Ixtelin.Synapse3.Common
 
                 //  Find the profile
                 Profile profile = null;
-                foreach (var devices in _profiles.Keys)
+                foreach (var profileDevice in _profiles.Keys)
                 {
-                    if (devices.Equals(device))
+                    if (profileDevice.Equals(device))
                     {
-                        profile = _profiles[devices].FirstOrDefault(x => x.Name.Equals(item.Text));
+                        profile = _profiles[profileDevice].FirstOrDefault(x => x.Name.Equals(item.Text));
                         break;
                     }
                 }

@@ -7,7 +7,7 @@ namespace Ixtelin.Synapse3.Common
         #region Member Variables
         private Guid id;
         private string name;
-        private string DpadMode;
+        private string dpadMode;
         private int index;
         private bool isAddBtn;
         private bool isSeperator;
@@ -42,13 +42,13 @@ namespace Ixtelin.Synapse3.Common
         }
         public string DPADMode
         {
-            get { return DpadMode; }
+            get { return dpadMode; }
             set
             {
-                if (DpadMode != value)
+                if (dpadMode != value)
                 {
-                    var old_value = DpadMode;
-                    DpadMode = value;
+                    var old_value = dpadMode;
+                    dpadMode = value;
                     this.OnPropertyChanged<string>("DPADMode", old_value, value);
                 }
             }

@@ -21,16 +21,15 @@ namespace Ixtelin.Synapse3.Common
 
         public async Task<LedBrightness> GetByDeviceHandle(long handle)
         {
-            LedBrightness condition = null;
+            LedBrightness ledBrightness = null;
 
             try
             {
-                var task = await _http.Get(string.Format("/devices/{0}/ledbrightness", handle));
-                if (task.IsSuccessStatusCode)
+                var response = await _http.Get(string.Format("/devices/{0}/ledbrightness", handle));
+                if (response.IsSuccessStatusCode)
                 {
-                    var json = await task.Content.ReadAsStringAsync();
-                    var obj = await _http.Deserialize<LedBrightness>(json);
-                    condition = obj;
+                    var json = await response.Content.ReadAsStringAsync();
+                    ledBrightness = await _http.Deserialize<LedBrightness>(json);
                 }
             }
             catch (Exception ex)
@@ -38,7 +37,7 @@ namespace Ixtelin.Synapse3.Common
                 SimpleLogger.Err(ex);
             }
 
-            return condition;
+            return ledBrightness;
         }
     }
 }

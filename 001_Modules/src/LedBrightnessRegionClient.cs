@@ -22,16 +22,15 @@ namespace Ixtelin.Synapse3.Common
 
         public async Task<LedBrightnessRegion> GetByDeviceHandleAndRegion(long handle, uint region)
         {
-            LedBrightnessRegion condition = null;
+            LedBrightnessRegion ledBrightnessRegion = null;
 
             try
             {
-                var task = await _http.Get(string.Format("/devices/{0}/ledbrightnessregion/{1}", handle, region));
-                if (task.IsSuccessStatusCode)
+                var response = await _http.Get(string.Format("/devices/{0}/ledbrightnessregion/{1}", handle, region));
+                if (response.IsSuccessStatusCode)
                 {
-                    var json = await task.Content.ReadAsStringAsync();
-                    var obj = await _http.Deserialize<LedBrightnessRegion>(json);
-                    condition = obj;
+                    var json = await response.Content.ReadAsStringAsync();
+                    ledBrightnessRegion = await _http.Deserialize<LedBrightnessRegion>(json);
                 }
             }
             catch (Exception ex)
@@ -39,7 +38,7 @@ namespace Ixtelin.Synapse3.Common
                 SimpleLogger.Err(ex);
             }
 
-            return condition;
+            return ledBrightnessRegion;
         }
     }
 }

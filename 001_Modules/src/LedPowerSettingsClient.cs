@@ -22,16 +22,15 @@ namespace Ixtelin.Synapse3.Common
 
         public async Task<LedPowerSettings> GetByDeviceHandle(long handle)
         {
-            LedPowerSettings condition = null;
+            LedPowerSettings ledPowerSettings = null;
 
             try
             {
-                var task = await _http.Get(string.Format("/devices/{0}/ledpowersettings", handle));
-                if (task.IsSuccessStatusCode)
+                var response = await _http.Get(string.Format("/devices/{0}/ledpowersettings", handle));
+                if (response.IsSuccessStatusCode)
                 {
-                    var json = await task.Content.ReadAsStringAsync();
-                    var obj = await _http.Deserialize<LedPowerSettings>(json);
-                    condition = obj;
+                    var json = await response.Content.ReadAsStringAsync();
+                    ledPowerSettings = await _http.Deserialize<LedPowerSettings>(json);
                 }
             }
             catch (Exception ex)
@@ -39,7 +38,7 @@ namespace Ixtelin.Synapse3.Common
                 SimpleLogger.Err(ex);
             }
 
-            return condition;
+            return ledPowerSettings;
         }
     }
 }

@@ -46,9 +46,9 @@ namespace Ixtelin.Synapse3.Common
                 }
 
                 Logger.Warn("GetStrips response: {0}", response.Content.ReadAsStringAsync().Result);
-                var rates = response.Content.ReadAsAsync<List<LedStrip>>().Result;
+                var strips = response.Content.ReadAsAsync<List<LedStrip>>().Result;
 
-                return rates;
+                return strips;
             }
             catch (Exception ex)
             {
@@ -62,8 +62,8 @@ namespace Ixtelin.Synapse3.Common
                 {
                     try
                     {
-                        var rates = response2.Content.ReadAsAsync<List<LedStrip>>().Result;
-                        return rates;
+                        var strips = response2.Content.ReadAsAsync<List<LedStrip>>().Result;
+                        return strips;
                     }
                     catch (Exception e)
                     {

@@ -22,16 +22,15 @@ namespace Ixtelin.Synapse3.Common
 
         public async Task<LogoLightingEffect> GetByDeviceHandle(long handle)
         {
-            LogoLightingEffect condition = null;
+            LogoLightingEffect logoLightingEffect = null;
 
             try
             {
-                var task = await _http.Get(string.Format("/devices/{0}/logo", handle));
-                if (task.IsSuccessStatusCode)
+                var response = await _http.Get(string.Format("/devices/{0}/logo", handle));
+                if (response.IsSuccessStatusCode)
                 {
-                    var json = await task.Content.ReadAsStringAsync();
-                    var obj = await _http.Deserialize<LogoLightingEffect>(json);
-                    condition = obj;
+                    var json = await response.Content.ReadAsStringAsync();
+                    logoLightingEffect = await _http.Deserialize<LogoLightingEffect>(json);
                 }
             }
             catch (Exception ex)
@@ -39,7 +38,7 @@ namespace Ixtelin.Synapse3.Common
                 SimpleLogger.Err(ex);
             }
 
-            return condition;
+            return logoLightingEffect;
         }
     }
 }

@@ -43,10 +43,10 @@ namespace Ixtelin.Synapse3.Common
 
                 Logger.Info("GetByDeviceHandleAsync, response: {0}", response.Content.ReadAsStringAsync().Result);
 
-                var setter = await response.Content.ReadAsAsync<Mappings>();
+                var mappings = await response.Content.ReadAsAsync<Mappings>();
 
-                Logger.Debug("GetByDeviceHandleAsync, Res: {0}", setter.ToString());
-                return setter;
+                Logger.Debug("GetByDeviceHandleAsync, Res: {0}", mappings.ToString());
+                return mappings;
             }
             catch (Exception ex)
             {

@@ -24,8 +24,8 @@ namespace Ixtelin.Synapse3.Common
             try
             {
                 string url = @"/modules/macro";
-                var task = await _http.Delete(url);
-                if (task.IsSuccessStatusCode)
+                var response = await _http.Delete(url);
+                if (response.IsSuccessStatusCode)
                 {
                     // No content to do
                 }
@@ -41,8 +41,8 @@ namespace Ixtelin.Synapse3.Common
             try
             {
                 string url = $@"/modules/hue";
-                var task = await _http.Delete(url);
-                if (task.IsSuccessStatusCode)
+                var response = await _http.Delete(url);
+                if (response.IsSuccessStatusCode)
                 {
                     // no content to do.
                 }
@@ -58,8 +58,8 @@ namespace Ixtelin.Synapse3.Common
             try
             {
                 string url = $@"/modules/chromacustom";
-                var task = await _http.Delete(url);
-                if (task.IsSuccessStatusCode)
+                var response = await _http.Delete(url);
+                if (response.IsSuccessStatusCode)
                 {
                     // No content to do
                 }
@@ -75,8 +75,8 @@ namespace Ixtelin.Synapse3.Common
             try
             {
                 string url = $@"/modules/chromabroadcast";
-                var task = await _http.Delete(url);
-                if (task.IsSuccessStatusCode)
+                var response = await _http.Delete(url);
+                if (response.IsSuccessStatusCode)
                 {
                     // no content to do
                 }

@@ -66,7 +66,7 @@ namespace Ixtelin.Synapse3.Common
                             appIcon.Equals(SystemIcons.WinLogo) ||
                             appIcon.Handle == SystemIcons.WinLogo.Handle)
                         {
-                            imgSource = AppDefaultIconPath;
+                            imgSource = AppDefaultIcon;
                         }
                         else
                         {
@@ -79,13 +79,13 @@ namespace Ixtelin.Synapse3.Common
             {
                 RzLogger.WriteLine(string.Format("Exception in IconToImageSourceConverter: {0}", e.Message));
             }
-            return (imgSource == null) ? AppDefaultIconPath : imgSource;
+            return (imgSource == null) ? AppDefaultIcon : imgSource;
         }
 
         /// <summary>
         /// Gets the default image source.
         /// </summary>
-        private ImageSource AppDefaultIconPath
+        private ImageSource AppDefaultIcon
         {
             get
             {
