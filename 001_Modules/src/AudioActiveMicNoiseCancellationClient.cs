@@ -30,7 +30,7 @@ namespace Ixtelin.Synapse3.Common
         {
             try
             {
-                var result = await _http.Get<AudioActiveMicNoiseCancellationClient>(Global.ModuleIdentifier.AUDIO, (response) =>
+                await _http.Get<AudioActiveMicNoiseCancellationClient>(Global.ModuleIdentifier.AUDIO, (response) =>
                 {
                     if (response.IsSuccessStatusCode())
                     {
@@ -59,7 +59,7 @@ namespace Ixtelin.Synapse3.Common
             ActiveMicNoiseCancellation item = null;
             try
             {
-                var result = await _http.Get<AudioActiveMicNoiseCancellationClient>(Global.ModuleIdentifier.AECR, (response) =>
+                await _http.Get<AudioActiveMicNoiseCancellationClient>(Global.ModuleIdentifier.AECR, (response) =>
                 {
                     if (response.IsSuccessStatusCode())
                     {
@@ -88,7 +88,7 @@ namespace Ixtelin.Synapse3.Common
         {
             try
             {
-                var result = await _http.Put<AudioActiveMicNoiseCancellationClient>($"{Constants.AudioMicrophoneActiveMicNoiseCancellations.SERVICE}/active/{item.DeviceHandle}", Global.ModuleIdentifier.AECR, item, (response) =>
+                await _http.Put<AudioActiveMicNoiseCancellationClient>($"{Constants.AudioMicrophoneActiveMicNoiseCancellations.SERVICE}/active/{item.DeviceHandle}", Global.ModuleIdentifier.AECR, item, (response) =>
                 {
                     if (response.IsSuccessStatusCode()) //Update local database
                         UpdateDatabase(item);

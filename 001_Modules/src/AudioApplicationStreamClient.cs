@@ -35,7 +35,7 @@ namespace Ixtelin.Synapse3.Common
             ApplicationStreams application = null;
             try
             {
-                var result = await _http.Get<AudioApplicationStreamClient>(Global.ModuleIdentifier.AUDIO, (response) =>
+                await _http.Get<AudioApplicationStreamClient>(Global.ModuleIdentifier.AUDIO, (response) =>
                 {
                     if (response.IsSuccessStatusCode())
                     {

@@ -35,7 +35,7 @@ namespace Ixtelin.Synapse3.Common
             Calibration calibration = null;
             try
             {
-                var result = await _http.Get<AudioCalibrationClient>(Global.ModuleIdentifier.AUDIO, (response) =>
+                await _http.Get<AudioCalibrationClient>(Global.ModuleIdentifier.AUDIO, (response) =>
                 {
                     if (response.IsSuccessStatusCode())
                     {

@@ -30,7 +30,7 @@ namespace Ixtelin.Synapse3.Common
             DefaultAudioDevice device = null;
             try
             {
-                var result = await _http.Get<AudioDefaultDeviceClient>(Global.ModuleIdentifier.AUDIO, (response) =>
+                await _http.Get<AudioDefaultDeviceClient>(Global.ModuleIdentifier.AUDIO, (response) =>
                 {
                     if (response.IsSuccessStatusCode())
                     {
@@ -63,7 +63,7 @@ namespace Ixtelin.Synapse3.Common
             bool isSuccess = false;
             try
             {
-                var result = await _http.Put<AudioDefaultDeviceClient>($"{Constants.AudioDefaultDevices.SERVICE}/{item.DeviceHandle}", Global.ModuleIdentifier.AUDIO, item, (response) =>
+                await _http.Put<AudioDefaultDeviceClient>($"{Constants.AudioDefaultDevices.SERVICE}/{item.DeviceHandle}", Global.ModuleIdentifier.AUDIO, item, (response) =>
                 {
                     if (response.IsSuccessStatusCode()) //Update local database
                     {

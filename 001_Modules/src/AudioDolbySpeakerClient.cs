@@ -35,7 +35,7 @@ namespace Ixtelin.Synapse3.Common
             DolbySpeaker speaker = null;
             try
             {
-                var result = await _http.Get<AudioDolbySpeakerClient>(Global.ModuleIdentifier.AUDIO, (response) =>
+                await _http.Get<AudioDolbySpeakerClient>(Global.ModuleIdentifier.AUDIO, (response) =>
                 {
                     if (response.IsSuccessStatusCode())
                     {

@@ -35,7 +35,7 @@ namespace Ixtelin.Synapse3.Common
             HapticIntensity intensity = null;
             try
             {
-                var result = await _http.Get<AudioHapticIntensityClient>(Global.ModuleIdentifier.AUDIO, (response) =>
+                await _http.Get<AudioHapticIntensityClient>(Global.ModuleIdentifier.AUDIO, (response) =>
                 {
                     if (response.IsSuccessStatusCode())
                     {

@@ -36,7 +36,7 @@ namespace Ixtelin.Synapse3.Common
             InputSource source = null;
             try
             {
-                var result = await _http.Get<AudioInputSourceClient>(Global.ModuleIdentifier.AUDIO, (response) =>
+                await _http.Get<AudioInputSourceClient>(Global.ModuleIdentifier.AUDIO, (response) =>
                 {
                     if (response.IsSuccessStatusCode())
                     {

@@ -35,7 +35,7 @@ namespace Ixtelin.Synapse3.Common
             MicrophoneAmbientNoiseReduction noiseReduction = null;
             try
             {
-                var result = await _http.Get<AudioMicAmbientNoiseReductionClient>(Global.ModuleIdentifier.AUDIO, (response) =>
+                await _http.Get<AudioMicAmbientNoiseReductionClient>(Global.ModuleIdentifier.AUDIO, (response) =>
                 {
                     if (response.IsSuccessStatusCode())
                     {

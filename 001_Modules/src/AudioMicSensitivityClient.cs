@@ -35,7 +35,7 @@ namespace Ixtelin.Synapse3.Common
             MicrophoneSensitivity sensitivity = null;
             try
             {
-                var result = await _http.Get<AudioMicSensitivityClient>(Global.ModuleIdentifier.AUDIO, (response) =>
+                await _http.Get<AudioMicSensitivityClient>(Global.ModuleIdentifier.AUDIO, (response) =>
                 {
                     if (response.IsSuccessStatusCode())
                     {

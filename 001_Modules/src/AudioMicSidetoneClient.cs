@@ -35,7 +35,7 @@ namespace Ixtelin.Synapse3.Common
             MicrophoneSidetone sidetone = null;
             try
             {
-                var result = await _http.Get<AudioMicSidetoneClient>(Global.ModuleIdentifier.AUDIO, (response) =>
+                await _http.Get<AudioMicSidetoneClient>(Global.ModuleIdentifier.AUDIO, (response) =>
                 {
                     if (response.IsSuccessStatusCode())
                     {

@@ -17,8 +17,7 @@ namespace Ixtelin.Synapse3.Common
         
         public async Task DeleteAll()
         {
-            string relativePath = "";
-            relativePath = string.Format("/deleteAllBroadcasting");
+            string relativePath = "/deleteAllBroadcasting";
 
             using (HttpResponseMessage response = await this.http.HttpGetAsync(relativePath))
             {
@@ -31,8 +30,7 @@ namespace Ixtelin.Synapse3.Common
         
         public async Task<bool> GetBroadcastingStatus(string appName)
         {
-            string relativePath = "";
-            relativePath = string.Format("/getAppBroadcastingState/{0}", appName);
+            string relativePath = string.Format("/getAppBroadcastingState/{0}", appName);
             
             using (HttpResponseMessage response = await this.http.HttpGetAsync(relativePath))
             {

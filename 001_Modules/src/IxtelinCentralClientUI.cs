@@ -122,8 +122,7 @@ namespace Ixtelin.Synapse3.Common
                     return;
                 }
 
-                SystemTrayItem parent = null;
-                parent = GetParentSysTrayItem(obj.Device);
+                SystemTrayItem parent = GetParentSysTrayItem(obj.Device);
 
                 if (parent == null)
                     return;
@@ -474,9 +473,8 @@ namespace Ixtelin.Synapse3.Common
                     bool isDarkTheme = _accounts.GetUITheme().Equals(UiTheme.Dark);
 
                     // Check if parent exist in the systray
-                    SystemTrayItem parent = null;
                     // Parent can have any of the profile name, so we have to check for all profiles and not just for active profile name.
-                    parent = GetParentSysTrayItem(activeProfile.Device);
+                    SystemTrayItem parent = GetParentSysTrayItem(activeProfile.Device);
 
                     List<Profile> feedbackProfiles = new List<Profile>();
 

@@ -46,24 +46,19 @@ namespace Ixtelin.Synapse3.Common
 
         public string GetKeyByPageIDHID(ushort PID, ushort HID)
         {
-            var result = string.Empty;
-            result = _keyLib.HIDValuesToString(PID, HID);
-            return result;
+            return _keyLib.HIDValuesToString(PID, HID);
         }
 
         public string GetAssignmentText(ushort scanCode)
         {
-            var result = string.Empty;
-            result = _keyLib.GetKeyName(scanCode: scanCode,
-                                        shiftModifier: true,
-                                        virtualKey: 0);
-            return result;
+            return _keyLib.GetKeyName(scanCode: scanCode,
+                                      shiftModifier: true,
+                                      virtualKey: 0);
         }
 
         public string GetAssignmentText(Mapping item)
         {
-            var result = string.Empty;
-            result = _keyLib.GetKeyName(scanCode: item.KeyGroup.KeyAssignment.Scancode,
+            var result = _keyLib.GetKeyName(scanCode: item.KeyGroup.KeyAssignment.Scancode,
                                          shiftModifier: item.KeyGroup.KeyAssignment.Modifier.HasFlag(Modifier.Shift),
                                          virtualKey: item.KeyGroup.KeyAssignment.VirtualKey);
 
@@ -98,8 +93,7 @@ namespace Ixtelin.Synapse3.Common
 
         public string GetAssignmentTextForCharlotte(Mapping item)
         {
-            var result = string.Empty;
-            result = _keyLib.GetKeyName(scanCode: item.KeyGroup.KeyAssignment.Scancode,
+            var result = _keyLib.GetKeyName(scanCode: item.KeyGroup.KeyAssignment.Scancode,
                                         shiftModifier: item.KeyGroup.KeyAssignment.Modifier.HasFlag(Modifier.Shift),
                                         virtualKey: item.KeyGroup.KeyAssignment.VirtualKey);
 

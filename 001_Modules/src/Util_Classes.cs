@@ -11,7 +11,6 @@ using Contract.Basic.Acceleration;
 using System.Collections;
 using System.Windows;
 using System.Resources;
-using Contract.UISettingsLib;
 using Contract.LightingEffectsLib;
 
 namespace Ixtelin.Synapse3.Common

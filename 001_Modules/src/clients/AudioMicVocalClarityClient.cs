@@ -22,8 +22,7 @@ namespace Ixtelin.Synapse3.Common {
             string endpoint = CoreServicesURLHelper.GetCoreServicesEndpoint(CoreServicesURLHelper.CoreServicesFeature.Audio_MicVocalClarity, CoreServicesURLHelper.Action.GetByDeviceHandle, args: handle);
             HttpResponseMessage response = await _http.GetAsync(endpoint);
             if (response.IsSuccessStatusCode) {
-                Contract.Audio.MicrophoneVocalClarityLib.MicrophoneVocalClarity vocalClarity = await _http.ReadToObjectAsync<Contract.Audio.MicrophoneVocalClarityLib.MicrophoneVocalClarity>(response);
-                return vocalClarity;
+                return await _http.ReadToObjectAsync<Contract.Audio.MicrophoneVocalClarityLib.MicrophoneVocalClarity>(response);
             } else {
                 return null;
             }

@@ -22,8 +22,7 @@ namespace Ixtelin.Synapse3.Common {
             string endpoint = CoreServicesURLHelper.GetCoreServicesEndpoint(CoreServicesURLHelper.CoreServicesFeature.Audio_MicVolume, CoreServicesURLHelper.Action.GetByDeviceHandle, args: handle);
             HttpResponseMessage response = await _http.GetAsync(endpoint);
             if (response.IsSuccessStatusCode) {
-                Contract.Audio.MicrophoneVolumeLib.MicrophoneVolume vocalClarity = await _http.ReadToObjectAsync<Contract.Audio.MicrophoneVolumeLib.MicrophoneVolume>(response);
-                return vocalClarity;
+                return await _http.ReadToObjectAsync<Contract.Audio.MicrophoneVolumeLib.MicrophoneVolume>(response);
             } else {
                 return null;
             }

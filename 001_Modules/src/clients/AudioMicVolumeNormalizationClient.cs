@@ -22,8 +22,7 @@ namespace Ixtelin.Synapse3.Common {
             string endpoint = CoreServicesURLHelper.GetCoreServicesEndpoint(CoreServicesURLHelper.CoreServicesFeature.Audio_MicVolumeNormalization, CoreServicesURLHelper.Action.GetByDeviceHandle, args: handle);
             HttpResponseMessage response = await _http.GetAsync(endpoint);
             if (response.IsSuccessStatusCode) {
-                Contract.Audio.MicrophoneVolumeNormalizationLib.MicrophoneVolumeNormalization vocalClarity = await _http.ReadToObjectAsync<Contract.Audio.MicrophoneVolumeNormalizationLib.MicrophoneVolumeNormalization>(response);
-                return vocalClarity;
+                return await _http.ReadToObjectAsync<Contract.Audio.MicrophoneVolumeNormalizationLib.MicrophoneVolumeNormalization>(response);
             } else {
                 return null;
             }

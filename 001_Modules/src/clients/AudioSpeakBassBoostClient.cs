@@ -23,8 +23,7 @@ namespace Ixtelin.Synapse3.Common {
             string endpoint = CoreServicesURLHelper.GetCoreServicesEndpoint(CoreServicesURLHelper.CoreServicesFeature.Audio_BassBoost, CoreServicesURLHelper.Action.GetByDeviceHandle, args: handle);
             HttpResponseMessage response = await _http.GetAsync(endpoint);
             if (response.IsSuccessStatusCode) {
-                Contract.Audio.SpeakerBassBoostLib.SpeakerBassBoost bassboost = await _http.ReadToObjectAsync<Contract.Audio.SpeakerBassBoostLib.SpeakerBassBoost>(response);
-                return bassboost;
+                return await _http.ReadToObjectAsync<Contract.Audio.SpeakerBassBoostLib.SpeakerBassBoost>(response);
             } else {
                 return null;
             }

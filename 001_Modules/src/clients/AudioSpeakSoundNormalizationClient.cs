@@ -23,8 +23,7 @@ namespace Ixtelin.Synapse3.Common {
             string endpoint = CoreServicesURLHelper.GetCoreServicesEndpoint(CoreServicesURLHelper.CoreServicesFeature.Audio_SndNormalization, CoreServicesURLHelper.Action.GetByDeviceHandle, args: handle);
             HttpResponseMessage response = await _http.GetAsync(endpoint);
             if (response.IsSuccessStatusCode) {
-                Contract.Audio.SpeakerSoundNormalizationLib.SpeakerSoundNormalization speakerSoundNormalization= await _http.ReadToObjectAsync<Contract.Audio.SpeakerSoundNormalizationLib.SpeakerSoundNormalization>(response);
-                return speakerSoundNormalization;
+                return await _http.ReadToObjectAsync<Contract.Audio.SpeakerSoundNormalizationLib.SpeakerSoundNormalization>(response);
             } else {
                 return null;
             }

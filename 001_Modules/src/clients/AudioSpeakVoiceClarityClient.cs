@@ -23,8 +23,7 @@ namespace Ixtelin.Synapse3.Common {
             string endpoint = CoreServicesURLHelper.GetCoreServicesEndpoint(CoreServicesURLHelper.CoreServicesFeature.Audio_SpkVoiceClarity, CoreServicesURLHelper.Action.GetByDeviceHandle, args: handle);
             HttpResponseMessage response = await _http.GetAsync(endpoint);
             if (response.IsSuccessStatusCode) {
-                Contract.Audio.SpeakerVoiceClarityLib.SpeakerVoiceClarity vocalClarity = await _http.ReadToObjectAsync<Contract.Audio.SpeakerVoiceClarityLib.SpeakerVoiceClarity>(response);
-                return vocalClarity;
+                return await _http.ReadToObjectAsync<Contract.Audio.SpeakerVoiceClarityLib.SpeakerVoiceClarity>(response);
             } else {
                 return null;
             }

@@ -23,8 +23,7 @@ namespace Ixtelin.Synapse3.Common {
             string endpoint = CoreServicesURLHelper.GetCoreServicesEndpoint(CoreServicesURLHelper.CoreServicesFeature.Audio_SpkChannels, CoreServicesURLHelper.Action.GetByDeviceHandle, args: handle);
             HttpResponseMessage response = await _http.GetAsync(endpoint);
             if (response.IsSuccessStatusCode) {
-                Contract.Audio.SpeakerChannelsLib.SpeakerChannels speakerChannels= await _http.ReadToObjectAsync<Contract.Audio.SpeakerChannelsLib.SpeakerChannels>(response);
-                return speakerChannels;
+                return await _http.ReadToObjectAsync<Contract.Audio.SpeakerChannelsLib.SpeakerChannels>(response);
             } else {
                 return null;
             }

@@ -27,8 +27,7 @@ namespace Ixtelin.Synapse3.Common
         /// <returns>Returns image source.</returns>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            ImageSource imgSource = GetImageSource(System.Convert.ToString(value));
-            return imgSource;
+            return GetImageSource(System.Convert.ToString(value));
         }
 
         /// <summary>
