@@ -171,20 +171,20 @@ namespace Ixtelin.Synapse3.Common
 
         public bool IsOnGoingSync()
         {
-            bool b = false;
+            bool result = false;
             try
             {
                 if (_hubProx != null)
                 {
-                    b = _hubProx.Invoke<bool>("IsOnGoingSync").Result;
-                    RzLogger.WriteLine("IsOnGoingSync: " + b);
+                    result = _hubProx.Invoke<bool>("IsOnGoingSync").Result;
+                    RzLogger.WriteLine("IsOnGoingSync: " + result);
                 }
             }
             catch (Exception ex)
             {
                 RzLogger.WriteLine("BACKEND - AccountsClient: Exception in IsOnGoingSync" + Environment.NewLine + ex.ToString());
             }
-            return b;
+            return result;
         }
         
         private void OnInitialSyncEvalComplete(bool syncNeeded)
@@ -211,37 +211,37 @@ namespace Ixtelin.Synapse3.Common
         }
         public bool IsInitialSyncOnSync()
         {
-            bool b = false;
+            bool result = false;
             try
             {
                 if (_hubProx != null)
                 {
-                    b = _hubProx.Invoke<bool>("IsInitialSyncOn").Result;
-                    RzLogger.WriteLine("IsInitialSyncOn: " + b);
+                    result = _hubProx.Invoke<bool>("IsInitialSyncOn").Result;
+                    RzLogger.WriteLine("IsInitialSyncOn: " + result);
                 }
             }
             catch (Exception ex)
             {
                 RzLogger.WriteLine("BACKEND - AccountsClient: Exception in IsInitialSyncOn" + Environment.NewLine + ex.ToString());
             }
-            return b;
+            return result;
         }
 
         public bool InitialSyncContinued()
         {
-            bool b = false;
+            bool result = false;
             try
             {
                 if (_hubProx != null)
                 {
-                    b = _hubProx.Invoke<bool>("InitialSyncContinued").Result;
+                    result = _hubProx.Invoke<bool>("InitialSyncContinued").Result;
                 }
             }
             catch (Exception ex)
             {
                 RzLogger.WriteLine("BACKEND - AccountsClient: Exception in InitialSyncContinued" + Environment.NewLine + ex.ToString());
             }
-            return b;
+            return result;
         }
 
         public async Task<bool> InitialSyncContinuedAsync()
@@ -669,34 +669,34 @@ namespace Ixtelin.Synapse3.Common
 
         public bool StartAccountHub()
         {
-            bool b = false;
+            bool started = false;
             try
             {
                 _stopRequested = false;
                 _hub.Connection.Start().Wait();
-                b = true;
+                started = true;
             }
             catch (Exception ex)
             {
                 RzLogger.WriteLine("BACKEND - AccountsClient: Exception in StartAccountHub" + Environment.NewLine + ex.ToString());
             }
-            return b;
+            return started;
         }
 
         public bool StopAccountHub()
         {
-            bool b = false;
+            bool result = false;
             try
             {
                 _stopRequested = true;
                 _hub.Connection.Stop();
-                b = true;
+                result = true;
             }
             catch (Exception ex)
             {
                 RzLogger.WriteLine("BACKEND - AccountsClient: Exception in StopAccountHub" + Environment.NewLine + ex.ToString());
             }
-            return b;
+            return result;
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Ixtelin.Synapse3.Common
     /// </summary>
     public class HttpConnectionHelper : IDisposable
     {
-        private const string SERVICE_URL_SETTING = "synapse_service_url";
+        internal const string SERVICE_URL_SETTING = "synapse_service_url";
         private const string DEFAULT_SERVICE_URL = "http://localhost:54235/";
 
         private HttpClient _localService2 = null;

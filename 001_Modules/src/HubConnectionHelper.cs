@@ -10,7 +10,7 @@ namespace Ixtelin.Synapse3.Common
     {
         public HubConnectionHelper()
         {
-            Connection = new HubConnection(HttpConnectionHelper.ServiceAddress("synapse_service_url").ToString());
+            Connection = new HubConnection(HttpConnectionHelper.ServiceAddress(HttpConnectionHelper.SERVICE_URL_SETTING).ToString());
         }
 
         public HubConnection Connection { get; private set; }

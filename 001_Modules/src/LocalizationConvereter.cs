@@ -18,10 +18,10 @@ namespace Ixtelin.Synapse3.Common
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            string tmp = (string)value;
+            string localized = (string)value;
             foreach (object val in Enum.GetValues(targetType))
             {
-                if (tmp == (string)System.Windows.Application.Current.TryFindResource(val.ToString()))
+                if (localized == (string)System.Windows.Application.Current.TryFindResource(val.ToString()))
                     return val;
             }
             return null;
