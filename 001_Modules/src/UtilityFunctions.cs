@@ -228,10 +228,10 @@ namespace Ixtelin.Synapse3.Common
                 //Remove old device string resources
                 string PackUriDeviceResources = string.Format("pack://application:,,,/Ixtelin.Synapse3_{0}_{1}.Resources;component/Strings/StringResources.{2}.xaml", deviceID, editionID, sAssemblyCulture);
                 RzLogger.WriteLine(string.Format("{0} device resources file name: {1}", device.Name, PackUriDeviceResources));
-                var oldres = Application.Current.Resources.MergedDictionaries.Where(p => p.Source != null && p.Source.AbsoluteUri.ToString().Contains(string.Format("pack://application:,,,/Ixtelin.Synapse3_{0}_{1}.Resources;component/Strings/StringResources.",deviceID, editionID))).FirstOrDefault();
+                var oldres = Application.Current.Resources.MergedDictionaries.Where(p => p.Source != null && p.Source.AbsoluteUri.Contains(string.Format("pack://application:,,,/Ixtelin.Synapse3_{0}_{1}.Resources;component/Strings/StringResources.",deviceID, editionID))).FirstOrDefault();
                 if (oldres != null && Application.Current.Resources.MergedDictionaries.Contains(oldres))
                 {
-                    Application.Current.Resources.MergedDictionaries.Remove((ResourceDictionary)oldres);
+                    Application.Current.Resources.MergedDictionaries.Remove(oldres);
                 }
               
                 //Add new device string resources
@@ -286,10 +286,10 @@ namespace Ixtelin.Synapse3.Common
 
                     //Remove old device string resources
                     string PackUriDeviceResources = "pack://application:,,,/Ixtelin.Synapse3." + module.Name + ".Resources;component/Strings/StringResources." + sAssemblyCulture + ".xaml";
-                    var oldres = Application.Current.Resources.MergedDictionaries.Where(p => p.Source != null && p.Source.AbsoluteUri.ToString().Contains("pack://application:,,,/Ixtelin.Synapse3." + module.Name + ".Resources;component/Strings/StringResources.")).FirstOrDefault();
+                    var oldres = Application.Current.Resources.MergedDictionaries.Where(p => p.Source != null && p.Source.AbsoluteUri.Contains("pack://application:,,,/Ixtelin.Synapse3." + module.Name + ".Resources;component/Strings/StringResources.")).FirstOrDefault();
                     if (oldres != null && Application.Current.Resources.MergedDictionaries.Contains(oldres))
                     {
-                        Application.Current.Resources.MergedDictionaries.Remove((ResourceDictionary)oldres);
+                        Application.Current.Resources.MergedDictionaries.Remove(oldres);
                     }
                     
                     //Add new device string resources
@@ -1089,23 +1089,23 @@ namespace Ixtelin.Synapse3.Common
         // List of Decvices with skyses
         public static Dictionary<string, int> pluginListDictionary = new Dictionary<string, int>()
         {
-            {"SYNAPSE", 0},
-            {"MOUSE", 1},
-            {"KEYBOARD", 2},
-            {"AUDIO", 3},
-            {"KEYPAD", 4},
-            {"MOUSEMAT", 5},
-            {"SETTING", 6},
-            {"CHROMA HDK", 7},
-            {"SYSTEM",8},
-            {"ACCESSORY",9},
-            {"MODULE",21},
-            {"CUSTOM",22},
-            {"COMPATIBLE DEVICES",23},
-            {"PROFILES",24},
-            {"MOUSE+MAT",11},
-            {"CAMERA",12},
-            {"BLADE",10}
+            {"SYNAPSE", (int)ProductType.SYNAPSE},
+            {"MOUSE", (int)ProductType.MOUSE},
+            {"KEYBOARD", (int)ProductType.KEYBOARD},
+            {"AUDIO", (int)ProductType.AUDIO},
+            {"KEYPAD", (int)ProductType.KEYPAD},
+            {"MOUSEMAT", (int)ProductType.MOUSEMAT},
+            {"SETTING", (int)ProductType.SETTING},
+            {"CHROMA HDK", (int)ProductType.CHROMA_HDK},
+            {"SYSTEM", (int)ProductType.SYSTEM},
+            {"ACCESSORY", (int)ProductType.ACCESSORY},
+            {"MODULE", (int)ProductType.MODULE},
+            {"CUSTOM", (int)ProductType.CUSTOM},
+            {"COMPATIBLE DEVICES", (int)ProductType.COMPATIBLE_DEVICES},
+            {"PROFILES", (int)ProductType.PROFILES},
+            {"MOUSE+MAT", (int)ProductType.MOUSEPLUSMAT},
+            {"CAMERA", (int)ProductType.CAMERA},
+            {"BLADE", (int)ProductType.BLADE}
         };
 
         public static List<ProductType> ProductCategories = new List<ProductType> { ProductType.MOUSE, ProductType.KEYBOARD, ProductType.CHROMA_HDK, ProductType.AUDIO, ProductType.KEYPAD, ProductType.MOUSEMAT, ProductType.SYSTEM, ProductType.ACCESSORY, ProductType.MOUSEPLUSMAT, ProductType.CAMERA, ProductType.BLADE };
