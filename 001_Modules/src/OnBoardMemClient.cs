@@ -27,9 +27,9 @@ namespace Ixtelin.Synapse3.Common
 
         public bool ResetOnboardMem(long handle)
         {
-            var aPIend = string.Format("api/OnBoardMem/reset/?handle={0}", handle);
+            var apiEndpoint = string.Format("api/OnBoardMem/reset/?handle={0}", handle);
 
-            using (HttpResponseMessage response = _http.Client.GetAsync(aPIend).Result)
+            using (HttpResponseMessage response = _http.Client.GetAsync(apiEndpoint).Result)
             {
                 RzLogger.WriteLine(string.Format("{0}.{1}", MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name) + " Backend response: " + Environment.NewLine + response.ToString());
 
@@ -44,9 +44,9 @@ namespace Ixtelin.Synapse3.Common
 
         public async Task<Contract.OnBoardMemLib.OnBoardMem> GetByDeviceHandleAsync(long handle)
         {
-            var aPIend = string.Format("api/OnBoardMem/read/?handle={0}", handle);
+            var apiEndpoint = string.Format("api/OnBoardMem/read/?handle={0}", handle);
 
-            using (HttpResponseMessage response = _http.Client.GetAsync(aPIend).Result)
+            using (HttpResponseMessage response = _http.Client.GetAsync(apiEndpoint).Result)
             {
                 RzLogger.WriteLine(string.Format("{0}.{1}", MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name) + " Backend response: " + Environment.NewLine + response.ToString());
 
@@ -57,7 +57,7 @@ namespace Ixtelin.Synapse3.Common
                     Contract.OnBoardMemLib.OnBoardMem item = null;
                     try
                     {
-                        item = await _http.Client.GetAsync(aPIend).Result.Content.ReadAsAsync<Contract.OnBoardMemLib.OnBoardMem>(new[] { proto });
+                        item = await _http.Client.GetAsync(apiEndpoint).Result.Content.ReadAsAsync<Contract.OnBoardMemLib.OnBoardMem>(new[] { proto });
                     }
                     catch (Exception ex)
                     {
@@ -78,8 +78,8 @@ namespace Ixtelin.Synapse3.Common
             {
                 RzLogger.WriteLine("OnBoardMem DeleteProfile Called: Handle=" + handle + " slot=" + slotIndex);
 
-                var aPIend = string.Format("api/OnBoardMem/deleteprofile/?handle={0}&index={1}&razerid=", handle, slotIndex);
-                using (HttpResponseMessage response = _http.Client.PostAsync(aPIend, null).Result)
+                var apiEndpoint = string.Format("api/OnBoardMem/deleteprofile/?handle={0}&index={1}&razerid=", handle, slotIndex);
+                using (HttpResponseMessage response = _http.Client.PostAsync(apiEndpoint, null).Result)
                 {
                     RzLogger.WriteLine(string.Format("{0}.{1}", MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name) + " Backend response: " + Environment.NewLine + response.ToString());
 
@@ -104,8 +104,8 @@ namespace Ixtelin.Synapse3.Common
 
         public async Task<List<Contract.OnBoardMemLib.OnBoardMacro>> GetOnBoardMacroProfileListAsync(Contract.Common.Device device)
         {
-            var aPIend = string.Format("api/OnBoardMemProfile/read/?handle={0}&razerid=", device.Handle);
-            using (HttpResponseMessage response = _http.Client.GetAsync(aPIend).Result)
+            var apiEndpoint = string.Format("api/OnBoardMemProfile/read/?handle={0}&razerid=", device.Handle);
+            using (HttpResponseMessage response = _http.Client.GetAsync(apiEndpoint).Result)
             {
                 RzLogger.WriteLine(string.Format("{0}.{1}", MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name) + " Backend response: " + Environment.NewLine + response.ToString());
 
@@ -138,8 +138,8 @@ namespace Ixtelin.Synapse3.Common
             {
                 RzLogger.WriteLine("OnBoardMem ValidateMappings Called: Profile ID =" + profile.ProfileId);
 
-                var aPIend = string.Format("api/OnBoardMem/validatemappings/?handle={0}", profile.Device.Handle);
-                using (HttpResponseMessage response = _http.Client.PostAsync(aPIend, profile, new ProtoBufFormatter()).Result)
+                var apiEndpoint = string.Format("api/OnBoardMem/validatemappings/?handle={0}", profile.Device.Handle);
+                using (HttpResponseMessage response = _http.Client.PostAsync(apiEndpoint, profile, new ProtoBufFormatter()).Result)
                 {
                     RzLogger.WriteLine(string.Format("{0}.{1}", MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name) + " Backend response: " + Environment.NewLine + response.ToString());
 

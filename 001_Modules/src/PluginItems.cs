@@ -24,19 +24,19 @@ namespace Ixtelin.Synapse3.Common
             {
                 var tokens = new { PID = productId, EDITIONID = editionId, LAYOUT = layout };
 
-                string template = "";
+                string imageUrl = "";
                 if (type == "thumbnail")
                 {
                     filepath = @"../PluginImages/" + productId + "_" + editionId + "_" + layout + "_selector.png";
-                    template = WEB_API_URL + StringHelper.FormatWith(smallImageTemplate, tokens);
+                    imageUrl = WEB_API_URL + StringHelper.FormatWith(smallImageTemplate, tokens);
                 }
                 else
                 {
                     filepath = @"../PluginImages/" + productId + "_" + editionId + "_" + layout + ".png";
-                    template = WEB_API_URL + StringHelper.FormatWith(largeImageTemplate, tokens);
+                    imageUrl = WEB_API_URL + StringHelper.FormatWith(largeImageTemplate, tokens);
                 }
 
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(template);
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(imageUrl);
 
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 {

@@ -26,9 +26,9 @@ namespace Ixtelin.Synapse3.Common
 
         public async Task<Contract.PowerManagementLib.PowerManagement> GetByDeviceHandleAsync(long handle)
         {
-            var aPIend = string.Format("api/PowerManagement/read/?handle={0}", handle);
+            var apiEndpoint = string.Format("api/PowerManagement/read/?handle={0}", handle);
 
-            using (HttpResponseMessage response = _http.Client.GetAsync(aPIend).Result)
+            using (HttpResponseMessage response = _http.Client.GetAsync(apiEndpoint).Result)
             {
                 RzLogger.WriteLine(string.Format("{0}.{1}", MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name) + " Backend response: " + Environment.NewLine + response.ToString());
 
@@ -39,7 +39,7 @@ namespace Ixtelin.Synapse3.Common
                     Contract.PowerManagementLib.PowerManagement item = null;
                     try
                     {
-                        item = await _http.Client.GetAsync(aPIend).Result.Content.ReadAsAsync<Contract.PowerManagementLib.PowerManagement>(new[] { proto });
+                        item = await _http.Client.GetAsync(apiEndpoint).Result.Content.ReadAsAsync<Contract.PowerManagementLib.PowerManagement>(new[] { proto });
                     }
                     catch (Exception ex)
                     {

@@ -28,9 +28,9 @@ namespace Ixtelin.Synapse3.Common
         public async Task<Contract.Common.Profile> GetActiveProfileByDeviceHandleAsync(long handle)
         {
             RzLogger.WriteLine(string.Format("{0}.{1}", MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name) + " Parameters:" + Environment.NewLine + "Handle: " + handle.ToString());
-            var aPIend = string.Format("api/Profile/getactivedevicehandle?handle={0}", handle);
+            var apiEndpoint = string.Format("api/Profile/getactivedevicehandle?handle={0}", handle);
             
-            using (HttpResponseMessage response = _http.Client.GetAsync(aPIend).Result)
+            using (HttpResponseMessage response = _http.Client.GetAsync(apiEndpoint).Result)
             {
                 RzLogger.WriteLine(string.Format("{0}.{1}", MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name) + " Backend response: " + Environment.NewLine + response.ToString());
 
@@ -41,7 +41,7 @@ namespace Ixtelin.Synapse3.Common
                     Contract.Common.Profile item = null;
                     try
                     {
-                        item = await _http.Client.GetAsync(aPIend).Result.Content.ReadAsAsync<Contract.Common.Profile>(new[] { proto });
+                        item = await _http.Client.GetAsync(apiEndpoint).Result.Content.ReadAsAsync<Contract.Common.Profile>(new[] { proto });
                     }
                     catch (Exception ex)
                     {
@@ -60,9 +60,9 @@ namespace Ixtelin.Synapse3.Common
         public async Task<List<Contract.Common.Profile>> GetProfilesByDeviceHandleAsync(long handle)
         {
             RzLogger.WriteLine(string.Format("{0}.{1}", MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name) + " Parameters:" + Environment.NewLine + "Handle: " + handle.ToString());
-            var aPIend = string.Format("api/Profile/getprofilesbydevicehandle?handle={0}", handle);
+            var apiEndpoint = string.Format("api/Profile/getprofilesbydevicehandle?handle={0}", handle);
             
-            using (HttpResponseMessage response = _http.Client.GetAsync(aPIend).Result)
+            using (HttpResponseMessage response = _http.Client.GetAsync(apiEndpoint).Result)
             {
                 RzLogger.WriteLine(string.Format("{0}.{1}", MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name) + " Backend response: " + Environment.NewLine + response.ToString());
 
@@ -92,9 +92,9 @@ namespace Ixtelin.Synapse3.Common
         public async Task<bool> SetAsync(Contract.Common.Profile item)
         {
             RzLogger.ParameterizedLogger(MethodBase.GetCurrentMethod(), item.Device.Name, item.Device.Handle.ToString(), item.DeviceProfileId, item.ProfileId, item.ProfileName);
-            var aPIend = string.Format("api/Profile/postdeviceprofile?handle={0}", item.Device.Handle);
+            var apiEndpoint = string.Format("api/Profile/postdeviceprofile?handle={0}", item.Device.Handle);
 
-            using (HttpResponseMessage response = await _http.Client.PostAsync(aPIend, item, new ProtoBufFormatter()).ConfigureAwait(false))
+            using (HttpResponseMessage response = await _http.Client.PostAsync(apiEndpoint, item, new ProtoBufFormatter()).ConfigureAwait(false))
             {
                 RzLogger.WriteLine(string.Format("{0}.{1}", MethodBase.GetCurrentMethod().DeclaringType.FullName, MethodBase.GetCurrentMethod().Name) + " Backend response: " + Environment.NewLine + response.ToString());
 
