@@ -59,8 +59,8 @@ namespace Ixtelin.Synapse3.Common
         public string GetAssignmentText(Mapping item)
         {
             var result = _keyLib.GetKeyName(scanCode: item.KeyGroup.KeyAssignment.Scancode,
-                                         shiftModifier: item.KeyGroup.KeyAssignment.Modifier.HasFlag(Modifier.Shift),
-                                         virtualKey: item.KeyGroup.KeyAssignment.VirtualKey);
+                                            shiftModifier: item.KeyGroup.KeyAssignment.Modifier.HasFlag(Modifier.Shift),
+                                            virtualKey: item.KeyGroup.KeyAssignment.VirtualKey);
 
             switch (item.DKMInput)
             {
@@ -94,8 +94,8 @@ namespace Ixtelin.Synapse3.Common
         public string GetAssignmentTextForCharlotte(Mapping item)
         {
             var result = _keyLib.GetKeyName(scanCode: item.KeyGroup.KeyAssignment.Scancode,
-                                        shiftModifier: item.KeyGroup.KeyAssignment.Modifier.HasFlag(Modifier.Shift),
-                                        virtualKey: item.KeyGroup.KeyAssignment.VirtualKey);
+                                            shiftModifier: item.KeyGroup.KeyAssignment.Modifier.HasFlag(Modifier.Shift),
+                                            virtualKey: item.KeyGroup.KeyAssignment.VirtualKey);
 
             switch (item.DKMInput)
             {
